@@ -35,9 +35,9 @@ internal sealed partial class MainForm : Form
 	private string currentFile = String.Concat(new string[] {
 		Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
 		ResourceKeyDecoder.Decode(-287575988),
-		ResourceStrings.GetProductName(),
+		ResourceStrings.blz(),
 		ResourceKeyDecoder.Decode(-287575988),
-		ResourceStrings.GetProductName(),
+		ResourceStrings.blz(),
 		ResourceKeyDecoder.Decode(-287579407) });
 	private bool finishedStartup;
 	private string[] args;
@@ -757,7 +757,7 @@ internal sealed partial class MainForm : Form
 				statusListeners(new SelectionEventArgs(errMessage + error.Message, MessageKind.Error));
 
 			MessageBox.Show(errMessage + error.Message,
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 		finally
@@ -773,7 +773,7 @@ internal sealed partial class MainForm : Form
 		try
 		{
 			fileDialog.InitialDirectory = Path.GetDirectoryName(currentFile);
-			fileDialog.FileName = ResourceStrings.GetProductName();
+			fileDialog.FileName = ResourceStrings.blz();
 			fileDialog.Filter = ResourceKeyDecoder.Decode(-287579617) + ResourceStrings.GetSettingsFileDescription() + ResourceKeyDecoder.Decode(-287579630);
 			fileDialog.Title = this.mnuItemSaveSettings.ToolTipText;
 			fileDialog.CheckFileExists = false; //Allows file creation
@@ -837,7 +837,7 @@ internal sealed partial class MainForm : Form
 					String errText = ResourceStrings.GetSettingsLoadFailed();
 
 					MessageBox.Show(message,
-						String.Format(AppConfig.Current.Culture, errText, ResourceStrings.GetProductName()),
+						String.Format(AppConfig.Current.Culture, errText, ResourceStrings.blz()),
 						MessageBoxButtons.OK, MessageBoxIcon.Error,
 						MessageBoxDefaultButton.Button1);
 
@@ -1221,7 +1221,7 @@ internal sealed partial class MainForm : Form
 				}
 				catch (ArgumentException err)
 				{
-					MessageBox.Show(err.Message, ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+					MessageBox.Show(err.Message, ResourceStrings.blz(), MessageBoxButtons.OK,
 						MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
 					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStartFailed(), node.GetHost().GetAddress(), node.GetHost().GetAddress(), node.Text) + err.Message;
@@ -1269,7 +1269,7 @@ internal sealed partial class MainForm : Form
 		else
 		{
 			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 	}
@@ -1327,7 +1327,7 @@ internal sealed partial class MainForm : Form
 		else
 		{
 			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 	}
@@ -1379,7 +1379,7 @@ internal sealed partial class MainForm : Form
 		else
 		{
 			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 	}
@@ -1458,7 +1458,7 @@ internal sealed partial class MainForm : Form
 		else
 		{
 			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 	}
@@ -1535,7 +1535,7 @@ internal sealed partial class MainForm : Form
 		else
 		{
 			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
-				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
+				ResourceStrings.blz(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
 	}
@@ -1717,7 +1717,7 @@ internal sealed partial class MainForm : Form
 				Application.StartupPath,
 				languageFolder,
 				ResourceKeyDecoder.Decode(-287575988),
-				ResourceStrings.GetProductName(),
+				ResourceStrings.blz(),
 				ResourceKeyDecoder.Decode(-287579529) }));
 		}
 		finally
@@ -1746,7 +1746,7 @@ internal sealed partial class MainForm : Form
 				Application.StartupPath,
 				languageFolder,
 				ResourceKeyDecoder.Decode(-287575988),
-				ResourceStrings.GetProductName(),
+				ResourceStrings.blz(),
 				ResourceKeyDecoder.Decode(-287576662) }));
 		}
 		finally
@@ -1857,7 +1857,7 @@ internal sealed partial class MainForm : Form
 	/// </summary>
 	private void ApplyTitleText(string fileName)
 	{
-		this.Text = ResourceStrings.GetProductName() + ResourceKeyDecoder.Decode(-287579521) + PiSoLib.Windows.Utilities.GetVersion(typeof(MainForm), true);
+		this.Text = ResourceStrings.blz() + ResourceKeyDecoder.Decode(-287579521) + PiSoLib.Windows.Utilities.GetVersion(typeof(MainForm), true);
 		if (!String.IsNullOrEmpty(fileName))
 		{
 			this.Text = this.Text + ResourceKeyDecoder.Decode(-287576585) + fileName;

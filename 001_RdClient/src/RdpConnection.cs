@@ -115,7 +115,7 @@ internal sealed class RdpConnection : RdpClientFormBase, ConnectionBase
             throw new ConnectionException(
                 String.Format(
                     AppConfig.Current.Culture,
-                    ResourceStrings.GetMissingCredentialsMessage(),
+                    ResourceStrings.bir(),
                     DefaultType.RDP));
         }
 

@@ -1622,4 +1622,304 @@ internal sealed class ResourceStrings
     {
         return GetResourceManager().GetString(ResourceKeyDecoder.ath(-287590514), resourceCulture);
     }
+
+    internal static String GetResourceBaseName()
+    {
+        return GetResourceManager().BaseName;
+    }
+
+    internal static String GetConnected()
+    {
+        return GetResourceManager().GetString("Connected", resourceCulture);
+    }
+
+    internal static String GetConnecting()
+    {
+        return GetResourceManager().GetString("Connecting", resourceCulture);
+    }
+
+    internal static String GetConnectionFailed()
+    {
+        return GetResourceManager().GetString("ConnectionFailed", resourceCulture);
+    }
+
+    internal static String GetCreateConnectionFailed()
+    {
+        return GetResourceManager().GetString("CreateConnectionFailed", resourceCulture);
+    }
+
+    internal static String GetDisconnectToolTip()
+    {
+        return GetResourceManager().GetString("DisconnectToolTip", resourceCulture);
+    }
+
+    internal static String GetDisconnectAllToolTip()
+    {
+        return GetResourceManager().GetString("DisconnectAllToolTip", resourceCulture);
+    }
+
+    internal static String GetFailedToConnectToVdiServer()
+    {
+        return GetResourceManager().GetString("FailedToConnectToVdiServer", resourceCulture);
+    }
+
+    internal static String GetGroupActionToolTip()
+    {
+        return GetResourceManager().GetString("GroupActionToolTip", resourceCulture);
+    }
+
+    internal static String GetHostOfflineToolTip()
+    {
+        return GetResourceManager().GetString("HostOfflineToolTip", resourceCulture);
+    }
+
+    internal static String GetHostStateInvalid()
+    {
+        return GetResourceManager().GetString("HostStateInvalid", resourceCulture);
+    }
+
+    internal static String GetLocalHostRefused()
+    {
+        return GetResourceManager().GetString("LocalHostRefused", resourceCulture);
+    }
+
+    internal static String GetLogFormLoaded()
+    {
+        return GetResourceManager().GetString("LogFormLoaded", resourceCulture);
+    }
+
+    internal static String GetLogFormClosed()
+    {
+        return GetResourceManager().GetString("LogFormClosed", resourceCulture);
+    }
+
+    internal static String GetLogOffSent()
+    {
+        return GetResourceManager().GetString("LogOffSent", resourceCulture);
+    }
+
+    internal static String GetLogOffFailed()
+    {
+        return GetResourceManager().GetString("LogOffFailed", resourceCulture);
+    }
+
+    internal static String GetLogSettingsOpened()
+    {
+        return GetResourceManager().GetString("LogSettingsOpened", resourceCulture);
+    }
+
+    internal static String GetLogSettingsLoaded()
+    {
+        return GetResourceManager().GetString("LogSettingsLoaded", resourceCulture);
+    }
+
+    internal static String GetNoDesktopType()
+    {
+        return GetResourceManager().GetString("NoDesktopType", resourceCulture);
+    }
+
+    internal static String GetPermissionDenied()
+    {
+        return GetResourceManager().GetString("PermissionDenied", resourceCulture);
+    }
+
+    internal static String GetPowerMenuToolTip()
+    {
+        return GetResourceManager().GetString("PowerMenuToolTip", resourceCulture);
+    }
+
+    internal static String GetResetDone()
+    {
+        return GetResourceManager().GetString("ResetDone", resourceCulture);
+    }
+
+    internal static String GetRestartSent()
+    {
+        return GetResourceManager().GetString("RestartSent", resourceCulture);
+    }
+
+    internal static String GetRestartFailed()
+    {
+        return GetResourceManager().GetString("RestartFailed", resourceCulture);
+    }
+
+    internal static String GetRootNodeText()
+    {
+        return GetResourceManager().GetString("RootNodeText", resourceCulture);
+    }
+
+    internal static String GetSettingsFileDescription()
+    {
+        return GetResourceManager().GetString("SettingsFileDescription", resourceCulture);
+    }
+
+    internal static String GetSettingsLoadFailed()
+    {
+        return GetResourceManager().GetString("SettingsLoadFailed", resourceCulture);
+    }
+
+    internal static String GetSettingsSaveFailed()
+    {
+        return GetResourceManager().GetString("SettingsSaveFailed", resourceCulture);
+    }
+
+    internal static String GetSettingsSaved()
+    {
+        return GetResourceManager().GetString("SettingsSaved", resourceCulture);
+    }
+
+    internal static String GetShutdownSent()
+    {
+        return GetResourceManager().GetString("ShutdownSent", resourceCulture);
+    }
+
+    internal static String GetShutdownFailed()
+    {
+        return GetResourceManager().GetString("ShutdownFailed", resourceCulture);
+    }
+
+    internal static String GetSplashCreatingTree()
+    {
+        return GetResourceManager().GetString("SplashCreatingTree", resourceCulture);
+    }
+
+    internal static String GetSplashCreatingPads()
+    {
+        return GetResourceManager().GetString("SplashCreatingPads", resourceCulture);
+    }
+
+    internal static String GetSplashCreatingDetails()
+    {
+        return GetResourceManager().GetString("SplashCreatingDetails", resourceCulture);
+    }
+
+    internal static String GetSplashFormReady()
+    {
+        return GetResourceManager().GetString("SplashFormReady", resourceCulture);
+    }
+
+    internal static String GetSplashLoadingSettings()
+    {
+        return GetResourceManager().GetString("SplashLoadingSettings", resourceCulture);
+    }
+
+    internal static String GetSplashApplyingSettings()
+    {
+        return GetResourceManager().GetString("SplashApplyingSettings", resourceCulture);
+    }
+
+    internal static String GetSuspendSent()
+    {
+        return GetResourceManager().GetString("SuspendSent", resourceCulture);
+    }
+
+    internal static String GetSuspendFailed()
+    {
+        return GetResourceManager().GetString("SuspendFailed", resourceCulture);
+    }
+
+    internal static String GetUnknownDesktopType()
+    {
+        return GetResourceManager().GetString("UnknownDesktopType", resourceCulture);
+    }
+
+    internal static String GetUnknownDisconnectReason()
+    {
+        return GetResourceManager().GetString("UnknownDisconnectReason", resourceCulture);
+    }
+
+    internal static String GetUnknownError()
+    {
+        return GetResourceManager().GetString("UnknownError", resourceCulture);
+    }
+
+    internal static String GetVmSaveSent()
+    {
+        return GetResourceManager().GetString("VmSaveSent", resourceCulture);
+    }
+
+    internal static String GetVmSaveFailed()
+    {
+        return GetResourceManager().GetString("VmSaveFailed", resourceCulture);
+    }
+
+    internal static String GetVmShutdownSent()
+    {
+        return GetResourceManager().GetString("VmShutdownSent", resourceCulture);
+    }
+
+    internal static String GetVmShutdownFailed()
+    {
+        return GetResourceManager().GetString("VmShutdownFailed", resourceCulture);
+    }
+
+    internal static String GetVmStarting()
+    {
+        return GetResourceManager().GetString("VmStarting", resourceCulture);
+    }
+
+    internal static String GetVmStartFailed()
+    {
+        return GetResourceManager().GetString("VmStartFailed", resourceCulture);
+    }
+
+    internal static String GetWakeGroupToolTip()
+    {
+        return GetResourceManager().GetString("WakeGroupToolTip", resourceCulture);
+    }
+
+    internal static String GetWakeUnavailableToolTip()
+    {
+        return GetResourceManager().GetString("WakeUnavailableToolTip", resourceCulture);
+    }
+
+    internal static String GetWakeOnLanSent()
+    {
+        return GetResourceManager().GetString("WakeOnLanSent", resourceCulture);
+    }
+
+    internal static String GetWakeOnLanFailed()
+    {
+        return GetResourceManager().GetString("WakeOnLanFailed", resourceCulture);
+    }
+
+    internal static String MSG_INVALID_SHUTDOWN_ERROR_CODE
+    {
+        get
+        {
+            return GetResourceManager().GetString("MSG_INVALID_SHUTDOWN_ERROR_CODE", resourceCulture);
+        }
+    }
+
+    internal static String MSG_INVALID_SHUTDOWN_STATUS
+    {
+        get
+        {
+            return GetResourceManager().GetString("MSG_INVALID_SHUTDOWN_STATUS", resourceCulture);
+        }
+    }
+
+    internal static String MSG_VDI_SERVER_NOT_FOUND
+    {
+        get
+        {
+            return GetResourceManager().GetString("MSG_VDI_SERVER_NOT_FOUND", resourceCulture);
+        }
+    }
+
+    internal static String SplashScreenTitleText
+    {
+        get
+        {
+            return GetResourceManager().GetString("SplashScreenTitleText", resourceCulture);
+        }
+    }
+
+    internal static String SplashScreenCopyrightText
+    {
+        get
+        {
+            return GetResourceManager().GetString("SplashScreenCopyrightText", resourceCulture);
+        }
+    }
 }
