@@ -930,7 +930,7 @@ internal sealed partial class MainForm : Form
 				return;
 
 			//Requires registration before connecting
-			if (RdClient.Registration.RegManager.GetInstance().GetRemainingDays() <= 0)
+			if (RdClient.Registration.RegManager.GetInstance().GetDaysRemaining() <= 0)
 			{
 				RegistrationForm regDialog = new RegistrationForm();
 				try
