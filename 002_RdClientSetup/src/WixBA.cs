@@ -2,11 +2,10 @@ namespace RdClient.Setup
 {
     #region Using Directives
 
-    using CymeNixLib.Data;
-    using CymeNixLib.Setup;
-    using CymeNixLib.Setup.Helpers;
-    using CymeNixLib.Setup.ViewModels;
-    using CymeNixLib.Windows;
+    using PiSoLib.Data;
+    using PiSoLib.Setup;
+    using PiSoLib.Setup.ViewModels;
+    using PiSoLib.Windows;
     using System;
     using System.Diagnostics;
     using System.IO;
@@ -63,7 +62,7 @@ namespace RdClient.Setup
             // a workstation gives "9600-" plus the Win8Edition_WinPro text. Types other than
             // Workstation and Embedded get Win8Edition_Winx.
             int days = RegManager.Instance.Days;
-            string osr = WinOS.Build + "-" + ((WinOS.Type == WinOSType.Workstation) ? CymeNixLib.Properties.Strings.Win8Edition_WinPro : (WinOS.Type == WinOSType.Embedded) ? CymeNixLib.Properties.Strings.Win8Edition_WinE : CymeNixLib.Properties.Strings.Win8Edition_Winx);
+            string osr = WinOS.Build + "-" + ((WinOS.Type == WinOSType.Workstation) ? Strings.Win8Edition_WinPro : (WinOS.Type == WinOSType.Embedded) ? Strings.Win8Edition_WinE : Strings.Win8Edition_Winx);
             string ver = Utilities.GetVersion(typeof(WixBA), false);
             _app = new App((BootstrapperApplication) this);
             App.Product.UpdateMinVersion = new Version("10.0.0.0");
@@ -169,7 +168,7 @@ namespace RdClient.Setup
                         startInfo.RedirectStandardOutput = true;
                         startInfo.RedirectStandardError = true;
                         startInfo.UseShellExecute = false;
-                        startInfo.FileName = sysPath + (WinOS.Is64Bit ? @"System32\rundll32.exe" : @"SysWOW64\rundll32.exe");
+                        startInfo.FileName = sysPath + (WinOS.Is64Bit ? @"SysWOW64\rundll32.exe" : @"System32\rundll32.exe");
                         startInfo.Arguments = "shell32,ShellExec_RunDLL \"" + path + @"RdpWrap.exe";
                         process = new Process();
                         process.StartInfo = startInfo;

@@ -8,9 +8,8 @@ using System.Globalization;
 using System.Threading;
 using System.Net.NetworkInformation;
 
-using CymeNixLib.Security;
-using CymeNixLib.GlobalInterface;
-using CymeNixLib.Windows;
+using PiSoLib.Security;
+using PiSoLib.Windows;
 
 #endregion
 
@@ -24,7 +23,7 @@ namespace RdClient.Setup.Registration {
 			instance        = new RegManager();
 			secureStringKey = new byte[24];
 			secureStringIV  = new byte[16];
-			defaultExpireDate = DateTime.ParseExact(d.bj(2112358314), d.bj(2112358335), CultureInfo.InvariantCulture);
+			defaultExpireDate = DateTime.ParseExact(ResourceKeyDecoder.DecodeString(2112358314), ResourceKeyDecoder.DecodeString(2112358335), CultureInfo.InvariantCulture);
 
 			SecureString.SetKey(secureStringKey, secureStringIV);
 		}
@@ -43,17 +42,17 @@ namespace RdClient.Setup.Registration {
 
 		private RegManager() {
 			try {
-				pathRoot    = Environment.GetEnvironmentVariable(d.bj(2112358381));
-				pathSystem  = WinOS.Is64Bit && !disable64BitPath ? d.bj(2112358154) : d.bj(2112358394);
-				pathVersion = Environment.OSVersion.Version.Major == 5 ? d.bj(2112358191) : d.bj(2112358171);
-				pathLog     = System.Diagnostics.EventLog.LogNameFromSourceName(d.bj(2112358206), d.bj(2112358221));
-				pathFile    = Environment.OSVersion.Version.Major == 5 ? d.bj(2112358225) : d.bj(2112358213);
+				pathRoot    = Environment.GetEnvironmentVariable(ResourceKeyDecoder.DecodeString(2112358381));
+				pathSystem  = WinOS.Is64Bit && !disable64BitPath ? ResourceKeyDecoder.DecodeString(2112358154) : ResourceKeyDecoder.DecodeString(2112358394);
+				pathVersion = Environment.OSVersion.Version.Major == 5 ? ResourceKeyDecoder.DecodeString(2112358191) : ResourceKeyDecoder.DecodeString(2112358171);
+				pathLog     = System.Diagnostics.EventLog.LogNameFromSourceName(ResourceKeyDecoder.DecodeString(2112358206), ResourceKeyDecoder.DecodeString(2112358221));
+				pathFile    = Environment.OSVersion.Version.Major == 5 ? ResourceKeyDecoder.DecodeString(2112358225) : ResourceKeyDecoder.DecodeString(2112358213);
 				// The install date is the creation time of a system file whose path depends on
 				// bitness and on whether the OS major version is 5.
 				SetInstallDate(System.IO.File.GetCreationTime(pathRoot + pathSystem + pathVersion + pathLog + pathFile));
 
 				//Crypter
-				crypter     = new b(crypterKey);
+				crypter     = new hz(crypterKey);
 
 				//Formatter
 				formatter.Binder = new LicenseBinder();
@@ -196,12 +195,12 @@ namespace RdClient.Setup.Registration {
 			Registry aParent = null;
 			try {
 				aParent       = Registry.LocalMachine.Default.OpenSubKey(registryKeyPath, (string)null);
-				byte[] value  = (byte[])aParent.GetValue(d.bj(2112358245), new byte[0]);
+				byte[] value  = (byte[])aParent.GetValue(ResourceKeyDecoder.DecodeString(2112358245), new byte[0]);
 
 				// An absent or empty registry value yields no licence, which leaves Days on the
 				// trial count.
 				if (value.Length != 0) {
-					value      = crypter.au(value);
+					value      = crypter.cbk(value);
 
 					using (MemoryStream m  = new MemoryStream(value)) {
 						result     = (License)formatter.Deserialize(m);
@@ -210,7 +209,7 @@ namespace RdClient.Setup.Registration {
 					// A licence stored for another machine is rejected; Refresh swallows the
 					// exception, so the field keeps whatever licence it held before.
 					if (!License.IsLocalMacAddress(result.MACAddress)) {
-						throw new c(1100);
+						throw new ib(1100);
 					}
 				}
 			}
@@ -222,7 +221,7 @@ namespace RdClient.Setup.Registration {
 			return result;
 		}
 
-		private static void InitInterface() { e.bw(); }
+		private static void InitInterface() { ie.cdi(); }
 		#endregion
 
 		#region Static Properties
@@ -262,13 +261,13 @@ namespace RdClient.Setup.Registration {
 						return -20;
 
 					if (license != null) {
-						key          = crypter.ar(license.Key);
+						key          = crypter.cbi(license.Key);
 
 						if (!string.IsNullOrEmpty((string)key)) {
 							// The expiry comes from a fixed prefix plus the first 12 characters of
 							// the decrypted key, parsed with the same format as defaultExpireDate;
 							// a key shorter than 12 characters throws here and ends in -30.
-							licenseExpireDate = DateTime.ParseExact(d.bj(2112358252) + key.String.Substring(0, 12), d.bj(2112358335), CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal);
+							licenseExpireDate = DateTime.ParseExact(ResourceKeyDecoder.DecodeString(2112358252) + key.String.Substring(0, 12), ResourceKeyDecoder.DecodeString(2112358335), CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal);
 							remainDays        = licenseExpireDate.Date - DateTime.Now.Date;
 						}
 					}
@@ -285,7 +284,7 @@ namespace RdClient.Setup.Registration {
 
 		public bool IsTrusted {
 			get {
-				return e.fc();
+				return ie.dfj();
 			}
 		}
 
@@ -311,7 +310,7 @@ namespace RdClient.Setup.Registration {
 			public override Type BindToType(string assemblyName, string typeName) {
 				// Only the licence type and SecureString may be deserialized; any other type name
 				// throws, and LoadLicense passes that on to Refresh.
-				if (typeName == System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(d.bj(2112362603)))) {
+				if (typeName == System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(ResourceKeyDecoder.DecodeString(2112362603)))) {
 					return typeof(License);
 				}
 				else if (typeName == typeof(SecureString).ToString()) {
@@ -337,12 +336,12 @@ namespace RdClient.Setup.Registration {
 		[NonSerializedAttribute()]
 		private BinaryFormatter formatter = new BinaryFormatter();
 		private License license           = null;
-		private b crypter                 = null;
+		private hz crypter                = null;
 		[NonSerializedAttribute()]
 		private byte[] crypterKey = new byte[8];
 		private DateTime installDate      = DateTime.MinValue;
 		private bool disable64BitPath     = false;
-		private string registryKeyPath    = d.bj(2112358340);
+		private string registryKeyPath    = ResourceKeyDecoder.DecodeString(2112358340);
 		#endregion
 	}
 	#endregion

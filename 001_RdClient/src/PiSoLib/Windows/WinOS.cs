@@ -3,6 +3,19 @@ using System;
 namespace PiSoLib.Windows
 {
 	/// <summary>
+	/// The kind of Windows installation.
+	/// </summary>
+	public enum WinOSType
+	{
+		/// <summary>A workstation (client) edition</summary>
+		Workstation,
+		/// <summary>An embedded edition</summary>
+		Embedded,
+		/// <summary>A server edition</summary>
+		Server
+	}
+
+	/// <summary>
 	/// Facts about the operating system the program runs on.
 	/// </summary>
 	public static class WinOS
@@ -37,6 +50,43 @@ namespace PiSoLib.Windows
 				}
 				int space = command.IndexOf(' ');
 				return space > 0 ? command.Substring(0, space) : command;
+			}
+		}
+
+		/// <summary>Gets the operating system's build number</summary>
+		public static int Build
+		{
+			get { return Environment.OSVersion.Version.Build; }
+		}
+
+		/// <summary>Gets whether this is Windows 6 (Vista, 7, 8, 8.1)</summary>
+		public static bool IsWin6
+		{
+			get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 6; }
+		}
+
+		/// <summary>Gets whether this is Windows 10</summary>
+		public static bool IsWin10
+		{
+			get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 10; }
+		}
+
+		/// <summary>
+		/// Gets the kind of installation, from the product options Windows keeps in its registry:
+		/// embedded when its suites name EmbeddedNT, a workstation for product type WinNT, else a
+		/// server.
+		/// </summary>
+		public static WinOSType Type
+		{
+			get
+			{
+				const string key = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\ProductOptions";
+				string[] suites = Microsoft.Win32.Registry.GetValue(key, "ProductSuite", null) as string[];
+				if (suites != null && Array.IndexOf(suites, "EmbeddedNT") >= 0)
+				{
+					return WinOSType.Embedded;
+				}
+				return "WinNT".Equals(Microsoft.Win32.Registry.GetValue(key, "ProductType", null)) ? WinOSType.Workstation : WinOSType.Server;
 			}
 		}
 
