@@ -87,7 +87,7 @@ internal sealed class ConnectionInfo
         if (scope == null)
         {
             // The scope is built once and reused by later calls until a COMException clears it.
-            scope = CreateManagementScope(desktopType.GetHost().GetHostname(), desktopType.GetCredential().FindMatch());
+            scope = CreateManagementScope(desktopType.GetHost().GetName(), desktopType.GetCredential().FindMatch());
         }
 
         if (server == null)
@@ -185,7 +185,7 @@ internal sealed class ConnectionInfo
         // do we have a connection to the server and to its license packs, if not get a connection
         if (scope == null)
         {
-            scope = CreateManagementScope(desktopType.GetHost().GetHostname(), desktopType.GetCredential().FindMatch());
+            scope = CreateManagementScope(desktopType.GetHost().GetName(), desktopType.GetCredential().FindMatch());
         }
 
         if (server == null)

@@ -212,13 +212,13 @@ public sealed class ConnectionNode : TreeNode, ICloneable, IDisposable
                     {
                         // With a gateway, the gateway must answer first, and then the connection
                         // info must report Connected.
-                        if (!String.IsNullOrEmpty(GetDesktop().GetSettings().GetConnection().GetGateway()))
+                        if (!String.IsNullOrEmpty(GetDesktop().GetHyperVDesktop().GetHost().GetName()))
                         {
                             // Check the gateway first, then ask it for the connection status
-                            if (IsHostReachable(GetDesktop().GetSettings().GetConnection().GetGateway()))
+                            if (IsHostReachable(GetDesktop().GetHyperVDesktop().GetHost().GetName()))
                             {
-                                ConnectionStatus status = GetConnectionInfo().GetStatus();
-                                reachable = status == ConnectionStatus.Connected;
+                                RemoteState status = GetConnectionInfo().GetRemoteState();
+                                reachable = status == RemoteState.Connected;
                             }
                         }
                         else
@@ -482,14 +482,14 @@ public sealed class ConnectionNode : TreeNode, ICloneable, IDisposable
         // Only desktops with a server, a gateway and stored credentials get connection info; all
         // others get null.
         if (!String.IsNullOrEmpty(GetDesktop().GetServer()) &&
-                !String.IsNullOrEmpty(GetDesktop().GetSettings().GetConnection().GetGateway()) &&
-                    GetDesktop().GetSettings().GetCredentials().GetUserPassword() != null)
+                !String.IsNullOrEmpty(GetDesktop().GetHyperVDesktop().GetHost().GetName()) &&
+                    GetDesktop().GetHyperVDesktop().GetCredential().FindMatch() != null)
         {
             // Built once and cached. ClearConnectionInfo makes the next call build it from the
             // current settings.
             if (_connectionInfo == null)
             {
-                _connectionInfo = new ConnectionInfo(GetDesktop().GetServer(), GetDesktop().GetSettings());
+                _connectionInfo = new ConnectionInfo(GetDesktop().GetServer(), GetDesktop().GetHyperVDesktop());
             }
             return _connectionInfo;
         }

@@ -352,7 +352,7 @@ internal sealed partial class MainForm : Form
 
 			// The tree's image list is disposed by hand here, and only when the close was not
 			// cancelled.
-			this.treeForm.GetTreeView().GetImageList().Dispose();
+			this.treeForm.GetTreeView().ImageList.Dispose();
 
 			PiSoLib.Windows.Log.Info(ResourceStrings.GetLogFormClosed());
 		}
@@ -407,12 +407,12 @@ internal sealed partial class MainForm : Form
 	{
 		ConnectionNode selectedNode = (ConnectionNode)e.Node;
 
-		this.treeForm.GetTreeView().SetSelectedNode(selectedNode);
+		this.treeForm.GetTreeView().SelectNode(selectedNode);
 
 		//Sets client focus if possible
 		foreach (DocumentForm clientForm in this.dockPanel.GetContents())
 		{
-			if (clientForm == selectedNode.GetClient())
+			if (clientForm == selectedNode.GetTab())
 			{
 				clientForm.GetDockHandler().Activate();
 				this.dockPanel.SetActiveAutoHideContent(null);
@@ -438,13 +438,13 @@ internal sealed partial class MainForm : Form
 		if (e.Button == MouseButtons.Left)
 		{
 			ConnectionNode selectedNode = (ConnectionNode)e.Node;
-			this.treeForm.GetTreeView().SetSelectedNode(selectedNode);
+			this.treeForm.GetTreeView().SelectNode(selectedNode);
 
 			//----Check if Already Visible----
 			bool canSetFocus = false;
 			foreach (DocumentForm clientForm in this.dockPanel.GetContents())
 			{
-				if (clientForm == selectedNode.GetClient())
+				if (clientForm == selectedNode.GetTab())
 				{
 					clientForm.GetDockHandler().Activate();
 					canSetFocus = true;
@@ -482,12 +482,12 @@ internal sealed partial class MainForm : Form
 
 		if (this.GetTreePanel().GetDockHandler().GetDockPanel().GetActiveDocument() != null)
 		{
-			ConnectionNode[] clientWindows = this.GetTreePanel().GetTreeView().GetNodes().FindNodes(this.GetTreePanel().GetDockHandler().GetDockPanel().GetActiveDocument().GetDockHandler().GetTabText(), true);
+			ConnectionNode[] clientWindows = this.GetTreePanel().GetTreeView().GetNodeList().FindNodes(this.GetTreePanel().GetDockHandler().GetDockPanel().GetActiveDocument().GetDockHandler().GetTabText(), true);
 			foreach (ConnectionNode childWindow in clientWindows)
 			{
-				if (childWindow.GetClient() == this.GetTreePanel().GetDockHandler().GetDockPanel().GetActiveDocument())
+				if (childWindow.GetTab() == this.GetTreePanel().GetDockHandler().GetDockPanel().GetActiveDocument())
 				{
-					this.GetTreePanel().GetTreeView().SetSelectedNode(childWindow);
+					this.GetTreePanel().GetTreeView().SelectNode(childWindow);
 					return;
 				}
 			}
@@ -563,11 +563,11 @@ internal sealed partial class MainForm : Form
 			if (statusListeners != null)
 			{
 				// A reason of -1 means the cause is unknown, so no resource lookup is done.
-				string reason = (node.GetDisconnectReason() == -1) ?
+				string reason = (node.GetSelectionIndex() == -1) ?
 					ResourceStrings.GetUnknownError() :
-					GetLocalizedString(node.GetDisconnectReason());
+					GetLocalizedString(node.GetSelectionIndex());
 
-				int errCode = node.GetDisconnectReason();
+				int errCode = node.GetSelectionIndex();
 				// Disconnect codes 1 to 3 are reported as information, without the error icon or
 				// beep. Every other code is reported as an error. The reason text is the same in
 				// both cases.
@@ -885,32 +885,32 @@ internal sealed partial class MainForm : Form
 	private void OnConnect(object sender, EventArgs e)
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
-		if (node.GetHost() != null)
-			this.Connect(node, node.GetHost().GetDefaultDesktop());
+		if (node.GetDesktop() != null)
+			this.Connect(node, node.GetDesktop().GetDefaultDesktop());
 	}
 
 
 	private void OnConnectRdp(object sender, EventArgs e)
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
-		if (node.GetHost() != null)
-			this.Connect(node, node.GetHost().GetRdpDesktop());
+		if (node.GetDesktop() != null)
+			this.Connect(node, node.GetDesktop().GetRdpDesktop());
 	}
 
 
 	private void OnConnectHyperV(object sender, EventArgs e)
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
-		if (node.GetHost() != null)
-			this.Connect(node, node.GetHost().GetHyperVDesktop());
+		if (node.GetDesktop() != null)
+			this.Connect(node, node.GetDesktop().GetHyperVDesktop());
 	}
 
 
 	private void OnConnectVnc(object sender, EventArgs e)
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
-		if (node.GetHost() != null)
-			this.Connect(node, node.GetHost().GetVncDesktop());
+		if (node.GetDesktop() != null)
+			this.Connect(node, node.GetDesktop().GetVncDesktop());
 	}
 
 
@@ -947,7 +947,7 @@ internal sealed partial class MainForm : Form
 			}
 
 			// Connecting to the local machine is refused before any connection object is created.
-			if (ArgumentParser.IsLocalAddress(node.GetHost().GetAddress()))
+			if (ArgumentParser.IsLocalAddress(node.GetDesktop().GetServer()))
 			{
 				String Message = String.Format(
 					AppConfig.Current.Culture,
@@ -963,7 +963,7 @@ internal sealed partial class MainForm : Form
 			//---Check if Already Visible---
 			foreach (DocumentForm clientForm in this.dockPanel.GetContents())
 			{
-				if (clientForm == node.GetClient())
+				if (clientForm == node.GetTab())
 				{
 					clientForm.GetDockHandler().Activate();
 					return;
@@ -977,43 +977,43 @@ internal sealed partial class MainForm : Form
 			switch (type.GetDefaultType())
 			{
 				case DefaultType.RDP:
-					node.SetConnection(new RdpConnection(node));
+					node.SetTab(new RdpConnection(node));
 					break;
 				case DefaultType.HyperV:
-					node.SetConnection(new RdpClientForm(node));
+					node.SetTab(new RdpClientForm(node));
 					break;
 				case DefaultType.VNC:
-					node.SetConnection(new VncConnection(node));
+					node.SetTab(new VncConnection(node));
 					break;
 				default:
 					throw new ArgumentException(ResourceStrings.GetUnknownDesktopType());
 			}
 
 			//---Create Client View---
-			node.GetClient().TabText = node.Text;
+			node.GetTab().TabText = node.Text;
 			// The disconnect reason is cleared before connecting, so a value from an earlier
 			// session is not reported for this one.
-			node.SetDisconnectReason(0);
+			node.SetSelectionIndex(0);
 
 			// Maximized sessions are shown outside the dock panel. All other modes are docked as
 			// tabs.
 			if (type.GetWindowMode() == WindowMode.Maximized)
-				node.GetClient().Show();
+				node.GetTab().Show();
 			else
-				node.GetClient().Show(this.dockPanel);
+				node.GetTab().Show(this.dockPanel);
 
 			//---Register Events---
-			node.GetClient().AddConnectionStateHandler(new ConnectionStateChangedHandler(this.OnConnectionStateChanged));
-			node.GetClient().AddStatusMessageHandler(new StatusMessageHandler(this.OnLogChanged));
+			node.GetTab().AddConnectionStateHandler(new ConnectionStateChangedHandler(this.OnConnectionStateChanged));
+			node.GetTab().AddStatusMessageHandler(new StatusMessageHandler(this.OnLogChanged));
 
-			node.GetClient().ConfigureAndConnect();
+			node.GetTab().ConfigureAndConnect();
 		}
 		catch (Exception err)
 		{
 			this.OnLogChanged(new SelectionEventArgs(ResourceStrings.GetCreateConnectionFailed() + ResourceKeyDecoder.Decode(-287579521) + err.Message, MessageKind.Error));
 
-			if (node.GetClient() != null)
-				node.GetClient().ReleaseResources();
+			if (node.GetTab() != null)
+				node.GetTab().CloseTab();
 		}
 		finally
 		{
@@ -1054,7 +1054,7 @@ internal sealed partial class MainForm : Form
 			{
 				Cursor.Current = Cursors.WaitCursor;
 
-				node.GetClient().DisconnectAndStartTimer();
+				node.GetTab().DisconnectAndStartTimer();
 			}
 			finally
 			{
@@ -1139,7 +1139,7 @@ internal sealed partial class MainForm : Form
 			ConnectionNode parent = node.GetParentNode();
 			parent.GetChildNodes().RemoveAt(node.Index);
 			parent.GetChildNodes().Insert(node.Index - 1, node);
-			this.treeForm.GetTreeView().SetSelectedNode(node);
+			this.treeForm.GetTreeView().SelectNode(node);
 		}
 	}
 
@@ -1154,7 +1154,7 @@ internal sealed partial class MainForm : Form
 			ConnectionNode parent = node.GetParentNode();
 			parent.GetChildNodes().RemoveAt(node.Index);
 			parent.GetChildNodes().Insert(node.Index + 1, node);
-			this.treeForm.GetTreeView().SetSelectedNode(node);
+			this.treeForm.GetTreeView().SelectNode(node);
 		}
 	}
 
@@ -1202,20 +1202,20 @@ internal sealed partial class MainForm : Form
 		{
 			foreach (ConnectionNode childNode in node.GetChildNodes())
 			{
-				if (!childNode.IsOnline())
+				if (!childNode.IsSessionActive())
 					this.Wake(childNode);
 			}
 		}
-		else if (!node.IsOnline())
+		else if (!node.IsSessionActive())
 		{
-			if (!String.IsNullOrEmpty(node.GetHost().GetHyperVDesktop().GetVirtualMachine().GetName()))
+			if (!String.IsNullOrEmpty(node.GetDesktop().GetHyperVDesktop().GetHost().GetName()))
 			{
 				try
 				{
 					this.Cursor = Cursors.WaitCursor;
 
-					node.GetVmController().RequestStateChange(SessionFlags.Enabled);
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStarting(), node.GetHost().GetAddress(), node.Text);
+					node.GetConnectionInfo().RequestStateChange(SessionFlags.Enabled);
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStarting(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
@@ -1224,13 +1224,13 @@ internal sealed partial class MainForm : Form
 					MessageBox.Show(err.Message, ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 						MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStartFailed(), node.GetHost().GetAddress(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStartFailed(), node.GetDesktop().GetServer(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error, false));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStartFailed(), node.GetHost().GetAddress(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmStartFailed(), node.GetDesktop().GetServer(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1247,16 +1247,16 @@ internal sealed partial class MainForm : Form
 
 					// A host with no MAC addresses sends nothing, but still reports that the wake
 					// was sent.
-					foreach (MACAddress macAddress in node.GetHost().GetMacAddresses())
+					foreach (MACAddress macAddress in node.GetDesktop().GetMacAddresses())
 						MacAddressLookup.SendWakeOnLan(macAddress);
 
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetWakeOnLanSent(), node.GetHost().GetAddress(), node.Text);
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetWakeOnLanSent(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetWakeOnLanFailed(), node.GetHost().GetAddress(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetWakeOnLanFailed(), node.GetDesktop().GetServer(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1268,7 +1268,7 @@ internal sealed partial class MainForm : Form
 		}
 		else
 		{
-			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
+			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetDesktop().GetServer()),
 				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
@@ -1298,24 +1298,24 @@ internal sealed partial class MainForm : Form
 		{
 			foreach (ConnectionNode childNode in node.GetChildNodes())
 			{
-				if (childNode.IsOnline())
+				if (childNode.IsSessionActive())
 					this.LogOff(childNode);
 			}
 		}
-		else if (node.IsOnline())
+		else if (node.IsSessionActive())
 		{
 			try
 			{
 				this.Cursor = Cursors.WaitCursor;
 
-				RunShutdownAction(node.GetHost().GetAddress(), node.GetHost().GetRdpDesktop().GetSettings().GetCredential(), ActionKind.LogOff);
-				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetLogOffSent(), node.GetHost().GetAddress(), node.Text);
+				RunShutdownAction(node.GetDesktop().GetServer(), node.GetDesktop().GetRdpDesktop().GetCredential().FindMatch(), ActionKind.LogOff);
+				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetLogOffSent(), node.GetDesktop().GetServer(), node.Text);
 				if (statusListeners != null)
 					statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 			}
 			catch (Exception err)
 			{
-				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetLogOffFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetLogOffFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 				if (statusListeners != null)
 					statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 			}
@@ -1326,7 +1326,7 @@ internal sealed partial class MainForm : Form
 		}
 		else
 		{
-			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
+			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetDesktop().GetServer()),
 				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
@@ -1350,24 +1350,24 @@ internal sealed partial class MainForm : Form
 		{
 			foreach (ConnectionNode childNode in node.GetChildNodes())
 			{
-				if (childNode.IsOnline())
+				if (childNode.IsSessionActive())
 					this.Restart(childNode);
 			}
 		}
-		else if (node.IsOnline())
+		else if (node.IsSessionActive())
 		{
 			try
 			{
 				this.Cursor = Cursors.WaitCursor;
 
-				RunShutdownAction(node.GetHost().GetAddress(), node.GetHost().GetRdpDesktop().GetSettings().GetCredential(), ActionKind.Restart);
-				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetRestartSent(), node.GetHost().GetAddress(), node.Text);
+				RunShutdownAction(node.GetDesktop().GetServer(), node.GetDesktop().GetRdpDesktop().GetCredential().FindMatch(), ActionKind.Restart);
+				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetRestartSent(), node.GetDesktop().GetServer(), node.Text);
 				if (statusListeners != null)
 					statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 			}
 			catch (Exception err)
 			{
-				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetRestartFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+				string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetRestartFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 				if (statusListeners != null)
 					statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 			}
@@ -1378,7 +1378,7 @@ internal sealed partial class MainForm : Form
 		}
 		else
 		{
-			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
+			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetDesktop().GetServer()),
 				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
@@ -1402,28 +1402,28 @@ internal sealed partial class MainForm : Form
 		{
 			foreach (ConnectionNode childNode in node.GetChildNodes())
 			{
-				if (childNode.IsOnline())
+				if (childNode.IsSessionActive())
 					this.Suspend(childNode);
 			}
 		}
-		else if (node.IsOnline())
+		else if (node.IsSessionActive())
 		{
 			// Hosts with a virtual machine name are saved through the VM controller instead of a
 			// remote WMI suspend.
-			if (!String.IsNullOrEmpty(node.GetHost().GetHyperVDesktop().GetVirtualMachine().GetName()))
+			if (!String.IsNullOrEmpty(node.GetDesktop().GetHyperVDesktop().GetHost().GetName()))
 			{
 				try
 				{
 					this.Cursor = Cursors.WaitCursor;
 
-					node.GetVmController().RequestStateChange(SessionFlags.Saved);
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmSaveSent(), node.GetHost().GetAddress(), node.Text);
+					node.GetConnectionInfo().RequestStateChange(SessionFlags.Saved);
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmSaveSent(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmSaveFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmSaveFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1438,14 +1438,14 @@ internal sealed partial class MainForm : Form
 				{
 					this.Cursor = Cursors.WaitCursor;
 
-					SuspendRemoteHost(node.GetHost().GetAddress(), node.GetHost().GetRdpDesktop().GetSettings().GetCredential());
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetSuspendSent(), node.GetHost().GetAddress(), node.Text);
+					SuspendRemoteHost(node.GetDesktop().GetServer(), node.GetDesktop().GetRdpDesktop().GetCredential().FindMatch());
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetSuspendSent(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetSuspendFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetSuspendFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1457,7 +1457,7 @@ internal sealed partial class MainForm : Form
 		}
 		else
 		{
-			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
+			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetDesktop().GetServer()),
 				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
@@ -1481,26 +1481,26 @@ internal sealed partial class MainForm : Form
 		{
 			foreach (ConnectionNode childNode in node.GetChildNodes())
 			{
-				if (childNode.IsOnline())
+				if (childNode.IsSessionActive())
 					this.Shutdown(childNode);
 			}
 		}
-		else if (node.IsOnline())
+		else if (node.IsSessionActive())
 		{
-			if (!String.IsNullOrEmpty(node.GetHost().GetHyperVDesktop().GetVirtualMachine().GetName()))
+			if (!String.IsNullOrEmpty(node.GetDesktop().GetHyperVDesktop().GetHost().GetName()))
 			{
 				try
 				{
 					this.Cursor = Cursors.WaitCursor;
 
-					node.GetVmController().RequestStateChange(SessionFlags.ShutDown);
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmShutdownSent(), node.GetHost().GetAddress(), node.Text);
+					node.GetConnectionInfo().RequestStateChange(SessionFlags.SHUT_DOWN);
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmShutdownSent(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmShutdownFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetVmShutdownFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1515,14 +1515,14 @@ internal sealed partial class MainForm : Form
 				{
 					this.Cursor = Cursors.WaitCursor;
 
-					RunShutdownAction(node.GetHost().GetAddress(), node.GetHost().GetRdpDesktop().GetSettings().GetCredential(), ActionKind.Shutdown);
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetShutdownSent(), node.GetHost().GetAddress(), node.Text);
+					RunShutdownAction(node.GetDesktop().GetServer(), node.GetDesktop().GetRdpDesktop().GetCredential().FindMatch(), ActionKind.Shutdown);
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetShutdownSent(), node.GetDesktop().GetServer(), node.Text);
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Warning, true));
 				}
 				catch (Exception err)
 				{
-					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetShutdownFailed(), node.GetHost().GetAddress(), node.Text) + err.Message;
+					string message = String.Format(AppConfig.Current.Culture, ResourceStrings.GetShutdownFailed(), node.GetDesktop().GetServer(), node.Text) + err.Message;
 					if (statusListeners != null)
 						statusListeners(new SelectionEventArgs(message, MessageKind.Error));
 				}
@@ -1534,7 +1534,7 @@ internal sealed partial class MainForm : Form
 		}
 		else
 		{
-			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetHost().GetAddress()),
+			MessageBox.Show(String.Format(AppConfig.Current.Culture, ResourceStrings.GetHostStateInvalid(), node.GetDesktop().GetServer()),
 				ResourceStrings.GetProductName(), MessageBoxButtons.OK,
 				MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 		}
@@ -1551,7 +1551,7 @@ internal sealed partial class MainForm : Form
 	{
 		ManagementScope scope = new ManagementScope(ResourceKeyDecoder.Decode(-287576627) + host + ResourceKeyDecoder.Decode(-287576638));
 		scope.Options.EnablePrivileges = true;
-		scope.Options.Username = credential.GetUserName();
+		scope.Options.Username = credential.GetUsername();
 		// The saved password is stored encrypted and is decrypted only to fill the connection
 		// options.
 		scope.Options.Password = StringCipher.Decrypt(credential.GetPassword());
@@ -1593,7 +1593,7 @@ internal sealed partial class MainForm : Form
 	{
 		ManagementScope scope = new ManagementScope(ResourceKeyDecoder.Decode(-287576627) + host + ResourceKeyDecoder.Decode(-287576638));
 		scope.Options.EnablePrivileges = true;
-		scope.Options.Username = credential.GetUserName();
+		scope.Options.Username = credential.GetUsername();
 		scope.Options.Password = StringCipher.Decrypt(credential.GetPassword());
 		if (!String.IsNullOrEmpty(credential.GetDomain()))
 		{
@@ -1827,7 +1827,7 @@ internal sealed partial class MainForm : Form
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
 		if (node != null && node.Level == 2)
-			node.GetClient().ReportConnected();
+			node.GetTab().ReportConnected();
 	}
 
 
@@ -1835,7 +1835,7 @@ internal sealed partial class MainForm : Form
 	{
 		ConnectionNode node = this.GetTreePanel().GetSelectedNode();
 		if (node != null && node.Level == 2)
-			node.GetClient().ReportSpecialKeyPressed();
+			node.GetTab().ReportSpecialKeyPressed();
 	}
 
 
@@ -1884,23 +1884,23 @@ internal sealed partial class MainForm : Form
 		// For a host, wake is enabled only when it is offline and has at least one MAC address or
 		// a virtual machine name. The && binds before ||, so the root and groups are always
 		// enabled.
-		this.mnuItemWake.Enabled = node.Level < 2 || !node.IsOnline() &&
-			(node.GetHost().GetMacAddresses() != null && node.GetHost().GetMacAddresses().Length > 0 ||
-			!String.IsNullOrEmpty(node.GetHost().GetHyperVDesktop().GetVirtualMachine().GetName()));
+		this.mnuItemWake.Enabled = node.Level < 2 || !node.IsSessionActive() &&
+			(node.GetDesktop().GetMacAddresses() != null && node.GetDesktop().GetMacAddresses().Length > 0 ||
+			!String.IsNullOrEmpty(node.GetDesktop().GetHyperVDesktop().GetHost().GetName()));
 		this.mnuItemWake.ToolTipText = this.mnuItemWake.Enabled ?
 			(node.Level == 1 ? ResourceStrings.GetWakeGroupToolTip() : String.Empty) :
 			ResourceStrings.GetWakeUnavailableToolTip();
 
-		this.mnuItemLogOff.Enabled = this.mnuItemRestart.Enabled = node.Level < 2 || node.IsOnline();
+		this.mnuItemLogOff.Enabled = this.mnuItemRestart.Enabled = node.Level < 2 || node.IsSessionActive();
 		this.mnuItemLogOff.ToolTipText = (node.Level < 2 || this.mnuItemLogOff.Enabled) ? String.Empty : ResourceStrings.GetHostOfflineToolTip();
 		this.mnuItemRestart.ToolTipText = (node.Level < 2 || this.mnuItemRestart.Enabled) ? String.Empty : ResourceStrings.GetHostOfflineToolTip();
 
-		this.mnuItemSuspend.Enabled = node.Level < 2 || node.IsOnline();
+		this.mnuItemSuspend.Enabled = node.Level < 2 || node.IsSessionActive();
 		this.mnuItemSuspend.ToolTipText = this.mnuItemSuspend.Enabled ?
 			(node.Level == 1 ? ResourceStrings.GetGroupActionToolTip() : String.Empty) :
 			ResourceStrings.GetHostOfflineToolTip();
 
-		this.mnuItemShutdown.Enabled = node.Level < 2 || node.IsOnline();
+		this.mnuItemShutdown.Enabled = node.Level < 2 || node.IsSessionActive();
 		this.mnuItemShutdown.ToolTipText = this.mnuItemShutdown.Enabled ?
 			(node.Level == 1 ? ResourceStrings.GetGroupActionToolTip() : String.Empty) :
 			ResourceStrings.GetHostOfflineToolTip();

@@ -20,29 +20,29 @@ internal sealed class RdpClientForm : RdpClientFormBase, ConnectionBase
    public new void ConfigureAndConnect()
    {
       AcquireClientInterfaces();
-      rdpClient.Server = session.dcy().dno().dmo().dmw();
-      rdpClient.AdvancedSettings2.RDPPort = session.dcy().dno().dmo().dmx();
+      rdpClient.Server = session.GetDesktop().GetHyperVDesktop().GetHost().GetName();
+      rdpClient.AdvancedSettings2.RDPPort = session.GetDesktop().GetHyperVDesktop().GetHost().GetPort();
       rdpClient.AdvancedSettings7.Compress = 1;
-      Credential credential = session.dcy().dno().dmp().cql();
-      if (credential == null || string.IsNullOrEmpty(credential.dmm()))
+      Credential credential = session.GetDesktop().GetHyperVDesktop().GetCredential().FindMatch();
+      if (credential == null || string.IsNullOrEmpty(credential.GetUsername()))
       {
-         throw new ConnectionException(string.Format(AppConfig.vy.Culture, ResourceStrings.bir(), new object[1]
+         throw new ConnectionException(string.Format(AppConfig.Current.Culture, ResourceStrings.bir(), new object[1]
          {
             DefaultType.HyperV.ToString()
          }));
       }
-      ManagementObject virtualMachine = session.ddc().cyy();
+      ManagementObject virtualMachine = session.GetConnectionInfo().GetManagementObject();
       if (virtualMachine == null)
       {
-         throw new ArgumentException(string.Format(AppConfig.vy.Culture, ResourceStrings.brj(), new object[2]
+         throw new ArgumentException(string.Format(AppConfig.Current.Culture, ResourceStrings.brj(), new object[2]
          {
-            session.dcy().cry(),
-            session.dcy().dno().dmo().dmw()
+            session.GetDesktop().GetServer(),
+            session.GetDesktop().GetHyperVDesktop().GetHost().GetName()
          }));
       }
       rdpClient.AdvancedSettings7.PCB = virtualMachine[ResourceKeyDecoder.ath(-287579270)].ToString();
       rdpClient.AdvancedSettings7.AuthenticationServiceClass = ResourceKeyDecoder.ath(-287579279);
-      switch (session.dcy().dno().dms())
+      switch (session.GetDesktop().GetHyperVDesktop().GetWindowMode())
       {
          case WindowMode.Fullscreen:
             rdpClient.DesktopWidth = Screen.PrimaryScreen.Bounds.Width;
@@ -77,26 +77,26 @@ internal sealed class RdpClientForm : RdpClientFormBase, ConnectionBase
       }
       catch (ArgumentException)
       {
-         throw new ArgumentException(string.Format(AppConfig.vy.Culture, ResourceStrings.brk()));
+         throw new ArgumentException(string.Format(AppConfig.Current.Culture, ResourceStrings.brk()));
       }
    }
 
    protected override void ConfigureCredentials()
    {
-      Credential credential = session.dcy().dno().dmp().cql();
-      if (credential == null || string.IsNullOrEmpty(credential.dmm()))
+      Credential credential = session.GetDesktop().GetHyperVDesktop().GetCredential().FindMatch();
+      if (credential == null || string.IsNullOrEmpty(credential.GetUsername()))
       {
-         throw new ConnectionException(string.Format(AppConfig.vy.Culture, ResourceStrings.bir(), new object[1]
+         throw new ConnectionException(string.Format(AppConfig.Current.Culture, ResourceStrings.bir(), new object[1]
          {
             DefaultType.HyperV.ToString()
          }));
       }
-      rdpClient.UserName = credential.dmm();
-      if (!string.IsNullOrEmpty(credential.cqm()))
+      rdpClient.UserName = credential.GetUsername();
+      if (!string.IsNullOrEmpty(credential.GetDomain()))
       {
-         rdpClient.Domain = credential.cqm();
+         rdpClient.Domain = credential.GetDomain();
       }
-      nonScriptableClient.ClearTextPassword = StringCipher.Decrypt(credential.cqn());
+      nonScriptableClient.ClearTextPassword = StringCipher.Decrypt(credential.GetPassword());
    }
 
    protected override void Dispose(bool disposing)
@@ -131,7 +131,7 @@ internal sealed class RdpClientForm : RdpClientFormBase, ConnectionBase
       ResumeLayout(false);
    }
 
-   void ConnectionBase.__n8cff7100b27fc500d0db5c4e()
+   void ConnectionBase.CloseTab()
    {
       Close();
    }

@@ -144,21 +144,21 @@ internal abstract class RdpClientFormBase : BaseForm
    public void ConfigureAndConnect()
    {
       GC.Collect();
-      session.bxg(-1);
+      session.SetSelectionIndex(-1);
       rdpClient.ColorDepth = 16;
       rdpClient.AdvancedSettings2.SmartSizing = true;
-      rdpClient.AdvancedSettings2.EnableWindowsKey = (session.dcy().dnm().cqp() ? 1 : 0);
-      rdpClient.AdvancedSettings6.BitmapPeristence = (session.dcy().dnm().cqq() ? 1 : 0);
-      rdpClient.AdvancedSettings7.ConnectToAdministerServer = (rdpClient.AdvancedSettings7.ConnectToServerConsole = session.dcy().dnm().dmq());
+      rdpClient.AdvancedSettings2.EnableWindowsKey = (session.GetDesktop().GetRdpDesktop().GetWindowsKey() ? 1 : 0);
+      rdpClient.AdvancedSettings6.BitmapPeristence = (session.GetDesktop().GetRdpDesktop().GetCacheBitmap() ? 1 : 0);
+      rdpClient.AdvancedSettings7.ConnectToAdministerServer = (rdpClient.AdvancedSettings7.ConnectToServerConsole = session.GetDesktop().GetRdpDesktop().GetAdminMode());
       rdpClient.AdvancedSettings7.EnableAutoReconnect = true;
       rdpClient.AdvancedSettings7.MinutesToIdleTimeout = 0;
       rdpClient.AdvancedSettings7.GrabFocusOnConnect = true;
       rdpClient.bad(PerformanceFlags.TS_PERF_DISABLE_NOTHING);
-      if (!session.dcy().dnm().cqv())
+      if (!session.GetDesktop().GetRdpDesktop().GetAllowWallpaper())
       {
          rdpClient.bad(rdpClient.cze() | PerformanceFlags.TS_PERF_DISABLE_WALLPAPER);
       }
-      if (!session.dcy().dnm().cqw())
+      if (!session.GetDesktop().GetRdpDesktop().GetAllowThemes())
       {
          rdpClient.bad(rdpClient.cze() | PerformanceFlags.TS_PERF_DISABLE_THEMING);
       }
@@ -171,30 +171,30 @@ internal abstract class RdpClientFormBase : BaseForm
       rdpClient.AdvancedSettings6.ConnectionBarShowRestoreButton = false;
       rdpClient.AdvancedSettings6.PinConnectionBar = false;
       nonScriptableClient.ConnectionBarText = session.Name;
-      rdpClient.bad(session.dcy().dnm().dmr());
-      rdpClient.AdvancedSettings6.RedirectDevices = session.dcy().dnm().cqt();
-      rdpClient.AdvancedSettings2.RedirectPorts = session.dcy().dnm().cqu();
-      rdpClient.AdvancedSettings2.RedirectPrinters = session.dcy().dnm().cqs();
+      rdpClient.bad(session.GetDesktop().GetRdpDesktop().GetAudioMode());
+      rdpClient.AdvancedSettings6.RedirectDevices = session.GetDesktop().GetRdpDesktop().GetRedirectDevices();
+      rdpClient.AdvancedSettings2.RedirectPorts = session.GetDesktop().GetRdpDesktop().GetRedirectPorts();
+      rdpClient.AdvancedSettings2.RedirectPrinters = session.GetDesktop().GetRdpDesktop().GetRedirectPrinters();
       rdpClient.AdvancedSettings6.RedirectClipboard = true;
       rdpClient.AdvancedSettings6.RedirectPOSDevices = false;
       rdpClient.AdvancedSettings2.DisableRdpdr = 0;
-      rdpClient.AdvancedSettings2.RedirectDrives = session.dcy().dnm().cqr();
+      rdpClient.AdvancedSettings2.RedirectDrives = session.GetDesktop().GetRdpDesktop().GetRedirectDisks();
       Credential credential;
-      if (session.dcy().dnn())
+      if (session.GetDesktop().HasAlternateAddress())
       {
-         rdpClient.bad((session.dcy().dnn() ? GatewayUsageMethod.Explicit : GatewayUsageMethod.None));
+         rdpClient.bad((session.GetDesktop().HasAlternateAddress() ? GatewayUsageMethod.Explicit : GatewayUsageMethod.None));
          rdpClient.TransportSettings2.GatewayCredSharing = 1u;
          rdpClient.TransportSettings2.GatewayProfileUsageMethod = 1u;
          rdpClient.TransportSettings.GatewayCredsSource = 0u;
-         rdpClient.TransportSettings.GatewayHostname = ((session.dcy().dnp() == null) ? string.Empty : session.dcy().dnp());
-         credential = session.dcy().dnk().cql();
-         if (credential == null || string.IsNullOrEmpty(credential.dmm()))
+         rdpClient.TransportSettings.GatewayHostname = ((session.GetDesktop().GetAlternateAddress() == null) ? string.Empty : session.GetDesktop().GetAlternateAddress());
+         credential = session.GetDesktop().GetGatewayCredential().FindMatch();
+         if (credential == null || string.IsNullOrEmpty(credential.GetUsername()))
          {
             throw new ConnectionException(ResourceStrings.bis());
          }
-         rdpClient.TransportSettings2.GatewayUsername = credential.dmm();
-         rdpClient.TransportSettings2.GatewayDomain = credential.cqm();
-         rdpClient.TransportSettings2.GatewayPassword = StringCipher.Decrypt(credential.cqn());
+         rdpClient.TransportSettings2.GatewayUsername = credential.GetUsername();
+         rdpClient.TransportSettings2.GatewayDomain = credential.GetDomain();
+         rdpClient.TransportSettings2.GatewayPassword = StringCipher.Decrypt(credential.GetPassword());
       }
       nonScriptableClient.EnableCredSspSupport = true;
       rdpClient.bad(AuthenticationLevel.NoServerAuthentication);
@@ -220,25 +220,25 @@ internal abstract class RdpClientFormBase : BaseForm
 
    public void ReportConnected()
    {
-      if (session.dda() == ConnectionState.Connected)
+      if (session.GetConnectionState() == ConnectionState.Connected)
       {
          SendKeySequence(KeySequenceKind.CtrlAltDel);
          if (statusMessageHandler != null)
          {
-            statusMessageHandler(new SelectionEventArgs(string.Format(AppConfig.vy.Culture, ResourceStrings.bhk(), new object[1] { session.Text }), MessageKind.Information, true));
+            statusMessageHandler(new SelectionEventArgs(string.Format(AppConfig.Current.Culture, ResourceStrings.bhk(), new object[1] { session.Text }), MessageKind.Information, true));
          }
       }
    }
 
    public void ReportSpecialKeyPressed()
    {
-      if (session.dda() == ConnectionState.Connected)
+      if (session.GetConnectionState() == ConnectionState.Connected)
       {
          int[] codes = new int[1] { 84 };
          SendKeyCodes(codes, true);
          if (statusMessageHandler != null)
          {
-            statusMessageHandler(new SelectionEventArgs(string.Format(AppConfig.vy.Culture, ResourceStrings.bru(), new object[1] { session.Text }), MessageKind.Information, true));
+            statusMessageHandler(new SelectionEventArgs(string.Format(AppConfig.Current.Culture, ResourceStrings.bru(), new object[1] { session.Text }), MessageKind.Information, true));
          }
       }
    }
@@ -278,9 +278,9 @@ internal abstract class RdpClientFormBase : BaseForm
 
    protected void HandleConnected(object sender, EventArgs e)
    {
-      session.bxe(rdpClient.DesktopWidth);
-      session.bxf(rdpClient.DesktopHeight);
-      session.bxd(rdpClient.ColorDepth);
+      session.SetOrdinal(rdpClient.DesktopWidth);
+      session.SetDisplayOrder(rdpClient.DesktopHeight);
+      session.SetIconSize(rdpClient.ColorDepth);
       if (connectionStateHandler != null)
       {
          connectionStateHandler(session, ConnectionState.Connected);
@@ -289,7 +289,7 @@ internal abstract class RdpClientFormBase : BaseForm
 
    protected void HandleIdleTimeout(object sender, EventArgs e)
    {
-      if (session.dda() == ConnectionState.Connected && !session.ddb())
+      if (session.GetConnectionState() == ConnectionState.Connected && !session.IsSessionActive())
       {
          DisconnectAndStartTimer();
       }
@@ -304,9 +304,9 @@ internal abstract class RdpClientFormBase : BaseForm
          rdpClient.Connect();
          return;
       }
-      session.bxe(0);
-      session.bxf(0);
-      session.bxg(e.discReason);
+      session.SetOrdinal(0);
+      session.SetDisplayOrder(0);
+      session.SetSelectionIndex(e.discReason);
       if (connectionStateHandler != null)
       {
          connectionStateHandler(session, ConnectionState.Disconnected);

@@ -28,19 +28,19 @@ internal sealed class RdpConnection : RdpClientFormBase, ConnectionBase
     /// </summary>
     public new void ConfigureAndConnect()
     {
-        InitializeClient();
+        AcquireClientInterfaces();
 
         // RDP port
         rdpClient.Server = session.GetDesktop().GetServer();
         // Uses the effective settings for the port. The reachability monitor in ConnectionNode
         // reads GetSettings() for the gateway instead.
-        rdpClient.AdvancedSettings2.RDPPort = session.GetDesktop().GetEffectiveSettings().GetConnection().GetPort();
+        rdpClient.AdvancedSettings2.RDPPort = session.GetDesktop().GetRdpDesktop().GetHost().GetPort();
 
         // compression
         rdpClient.AdvancedSettings7.Compress = 1; // enable
 
         // window mode
-        switch (session.GetDesktop().GetEffectiveSettings().GetWindowMode())
+        switch (session.GetDesktop().GetRdpDesktop().GetWindowMode())
         {
             case WindowMode.Fullscreen:
 
@@ -107,10 +107,10 @@ internal sealed class RdpConnection : RdpClientFormBase, ConnectionBase
 
     protected override void ConfigureCredentials()
     {
-        Credential cred = session.GetDesktop().GetEffectiveSettings().GetCredentials().GetUserPassword();
+        Credential cred = session.GetDesktop().GetRdpDesktop().GetCredential().FindMatch();
 
         // check if credential are available
-        if (cred == null || String.IsNullOrEmpty(cred.GetUserName()))
+        if (cred == null || String.IsNullOrEmpty(cred.GetUsername()))
         {
             throw new ConnectionException(
                 String.Format(
@@ -120,7 +120,7 @@ internal sealed class RdpConnection : RdpClientFormBase, ConnectionBase
         }
 
         // user name provided?
-        rdpClient.UserName = cred.GetUserName();
+        rdpClient.UserName = cred.GetUsername();
 
         // domain name provided?
         if (!String.IsNullOrEmpty(cred.GetDomain()))

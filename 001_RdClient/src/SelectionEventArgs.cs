@@ -20,11 +20,11 @@ internal sealed class SelectionEventArgs : EventArgs
         this.m_handled = handled;
     }
 
-    internal string Name { get { return this.m_name; } }
-    internal MessageKind Target { get { return this.m_target; } }
+    internal string Name() { return this.m_name; }
+    internal MessageKind Target() { return this.m_target; }
     /// <summary>
     /// There is no setter, so a handler cannot mark the event as handled; the value is fixed when
     /// the event is created.
     /// </summary>
-    internal bool IsHandled { get { return this.m_handled; } }
+    internal bool IsHandled() { return this.m_handled; }
 }

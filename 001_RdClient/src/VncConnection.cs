@@ -80,17 +80,17 @@ internal sealed class VncConnection : BaseForm, ConnectionBase
 		GC.Collect();
 		node.SetSelectionIndex(-1);
 		string host, user;
-		var credential = node.GetDesktop().crz().dmp().cql();
-		// A missing credential, or one whose dmm value is empty, throws ConnectionException before
+		var credential = node.GetDesktop().GetVncDesktop().GetCredential().FindMatch();
+		// A missing credential, or one whose user name is empty, throws ConnectionException before
 		// the viewer is started.
-		if (credential == null || string.IsNullOrEmpty(credential.dmm()))
-			throw new ConnectionException(string.Format(AppConfig.vy.Culture, ResourceStrings.bir(), RdClient.DefaultType.VNC.ToString()));
-		host = credential.dmm();
-		user = credential.cqm();
+		if (credential == null || string.IsNullOrEmpty(credential.GetUsername()))
+			throw new ConnectionException(string.Format(AppConfig.Current.Culture, ResourceStrings.bir(), RdClient.DefaultType.VNC.ToString()));
+		host = credential.GetUsername();
+		user = credential.GetDomain();
 		// Without a user the target is the host alone; otherwise the user, a fixed separator, then
 		// the host.
 		string url = (string.IsNullOrEmpty(user)) ? host : user + ResourceKeyDecoder.ath(-287575988) + host;
-		viewer.bew(node.GetDesktop().cry(), url, StringCipher.Decrypt(credential.cqn()), node.GetDesktop().crz().dmo().dmx());
+		viewer.bew(node.GetDesktop().GetServer(), url, StringCipher.Decrypt(credential.GetPassword()), node.GetDesktop().GetVncDesktop().GetHost().GetPort());
 	}
 
 	public void NotifyHotkeyPressed()
@@ -100,7 +100,7 @@ internal sealed class VncConnection : BaseForm, ConnectionBase
 		viewer.bew(ViewerFlags.None, false);
 		if (statusMessage != null)
 		{
-			statusMessage(new SelectionEventArgs(string.Format(AppConfig.vy.Culture, ResourceStrings.bhk(), node.Text), MessageKind.Information, true));
+			statusMessage(new SelectionEventArgs(string.Format(AppConfig.Current.Culture, ResourceStrings.bhk(), node.Text), MessageKind.Information, true));
 		}
 	}
 
@@ -110,12 +110,12 @@ internal sealed class VncConnection : BaseForm, ConnectionBase
 			Clipboard.SetImage(viewer.dai());
 			if (statusMessage != null)
 			{
-				statusMessage(new SelectionEventArgs(string.Format(AppConfig.vy.Culture, ResourceStrings.bru(), node.Text), MessageKind.Information, true));
+				statusMessage(new SelectionEventArgs(string.Format(AppConfig.Current.Culture, ResourceStrings.bru(), node.Text), MessageKind.Information, true));
 			}
 		} catch {
 			if (statusMessage != null)
 			{
-				statusMessage(new SelectionEventArgs(string.Format(AppConfig.vy.Culture, ResourceStrings.brv(), node.Text), MessageKind.Error));
+				statusMessage(new SelectionEventArgs(string.Format(AppConfig.Current.Culture, ResourceStrings.brv(), node.Text), MessageKind.Error));
 			}
 		}
 	}
@@ -196,7 +196,7 @@ internal sealed class VncConnection : BaseForm, ConnectionBase
 		ResumeLayout(false);
 	}
 
-	void ConnectionBase.__n8cff7100b27fc500d0db5c4e()
+	void ConnectionBase.CloseTab()
 	{
 		// Closing the form is how this explicit ConnectionBase member is carried out.
 		Close();
