@@ -61,6 +61,7 @@ public sealed class AdapterEntry
 
 	/// <summary>Gets address of the adapter</summary>
 	/// <returns>Address of the adapter</returns>
+	[cv(cst = "NetLuid", csu = cx.UInt64)]
 	public ulong Address()
 	{
 		return address;

@@ -5,10 +5,7 @@ internal sealed class BroadcastUdpClient : UdpClient
 {
     internal BroadcastUdpClient(IPAddress adapterIPAddress)
     {
+        Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
         Connect(adapterIPAddress, 12287);
-        if (Active)
-        {
-            Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 0);
-        }
     }
 }

@@ -131,7 +131,7 @@ internal sealed class MacAddressLookup
         bool inputIPAddress = IPAddress.TryParse(hostNameIP, out inputAddress);
         if (inputIPAddress)
         {
-            path = string.Format(CultureInfo.InvariantCulture, @"\\{0}\root\WMI", inputAddress);
+            path = string.Format(CultureInfo.InvariantCulture, @"\\{0}\root\cimv2", inputAddress);
         }
         else
         {
@@ -147,7 +147,7 @@ internal sealed class MacAddressLookup
         {
             System.Array.Resize(ref macAddresses, macAddresses.Length + 1);
             // Workaround the " : " Notation.
-            macAddresses[macAddresses.Length - 1] = MACAddress.Parse(instance.Setting.MacAddress().Replace(":", string.Empty));
+            macAddresses[macAddresses.Length - 1] = MACAddress.Parse(instance.Setting.MacAddress.Replace(":", string.Empty));
         }
         return macAddresses;
     }
@@ -228,7 +228,7 @@ internal sealed class MacAddressLookup
                 if (instanceObject != null)
                 {
                     bool? physicalAdapter = instanceObject.Element.PhysicalAdapter();
-                    if (((physicalAdapter.GetValueOrDefault() == true) && (physicalAdapter != null)) && !string.IsNullOrEmpty(instanceObject.Setting.MacAddress()))
+                    if (((physicalAdapter.GetValueOrDefault() == true) && (physicalAdapter != null)) && !string.IsNullOrEmpty(instanceObject.Setting.MacAddress))
                     {
                         ushort? connectionStatusValue = instanceObject.Element.NetConnectionStatus();
                         ushort connectionStatus = connectionStatusValue.GetValueOrDefault();
@@ -283,8 +283,8 @@ internal sealed class MacAddressLookup
                 if (wmiObject != null)
                 {
                     InterfaceTypeUnion interfaceTypeUnion = default(InterfaceTypeUnion);
-                    interfaceTypeUnion.Source = wmiObject.EnumerateAdapter.InterfaceType();
-                    ulong interfaceType = interfaceTypeUnion.Target.ToUInt64();
+                    interfaceTypeUnion.Source = wmiObject.EnumerateAdapter.Address();
+                    ulong interfaceType = interfaceTypeUnion.Target.GetHighBits();
                     // Based on the Network Mib Trees for Hardware Interfaces (* Node 71 is the IEEEE 802 TYPE)
                     if ((interfaceType == 6) || (interfaceType == 71))
                     {
@@ -320,7 +320,7 @@ internal sealed class MacAddressLookup
                 {
                     for (int l = 0; l < 6; l++)
                     {
-                        bytes[offset++] = macAddress[l];
+                        bytes[offset++] = macAddress.GetOctet(l);
                     }
                 }
                 receiveUdpClient.Send(bytes, 1024);

@@ -7,7 +7,7 @@ using System.Management; // For ManagementObject
 // Summary:
 //      Represents the properties and methods of a TCP/IP traffic-specific network adapter
 //
-[UtilityClass(systemClassName = "Win32_NetworkAdapterConfiguration")]
+[CssClass(css = "Win32_NetworkAdapterConfiguration")]
 public sealed class NetworkAdapterConfiguration
 {
     //

@@ -1,6 +1,6 @@
 using System;
 
-[ManagementEntity(ClassName = "Win32_NetworkAdapter")]
+[CssClass(css = "Win32_NetworkAdapter")]
 public sealed class NetworkAdapterRecord
 {
     private string name;

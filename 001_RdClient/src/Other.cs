@@ -13,7 +13,7 @@ internal sealed class SafeNativeHandle2 : SafeHandleZeroOrMinusOneIsInvalid
 
     protected override bool ReleaseHandle()
     {
-        return NativeMethods2.alh(this.handle);
+        return NativeMethods.WTSCloseServer(this.handle);
     }
 }
 
@@ -31,7 +31,7 @@ internal sealed class NativeStringHolder
 internal sealed class NativeHeaderInfo
 {
     public int Size;
-    public EntryKind Kind = ((EntryKind) (-1));
+    public ObjectKind Kind = ((ObjectKind) (-1));
     public int Width;
     public int Height;
     public int X;

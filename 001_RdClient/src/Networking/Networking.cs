@@ -1,6 +1,6 @@
 using System;
 
-namespace Networking
+namespace RdClient.Networking
 {
 	/// <summary>
 	/// The class name in CssClass must match the one being mirrored. The properties are read-only
