@@ -863,7 +863,7 @@ internal sealed partial class MainForm : Form
 
 	private void OnOptions(object sender, EventArgs e)
 	{
-		AboutForm formOptions = new AboutForm();
+		AboutDialog formOptions = new AboutDialog(true);
 		try
 		{
 			formOptions.ShowDialog(this);

@@ -1883,6 +1883,46 @@ internal sealed class ResourceStrings
         return GetResourceManager().GetString("WakeOnLanFailed", resourceCulture);
     }
 
+    internal static String GetRegistrationTitle()
+    {
+        return GetResourceManager().GetString("RegistrationTitle", resourceCulture);
+    }
+
+    internal static String GetRegistrationDaysRemaining()
+    {
+        return GetResourceManager().GetString("RegistrationDaysRemaining", resourceCulture);
+    }
+
+    internal static String GetRegistrationDetail()
+    {
+        return GetResourceManager().GetString("RegistrationDetail", resourceCulture);
+    }
+
+    internal static String GetRegistrationKey()
+    {
+        return GetResourceManager().GetString("RegistrationKey", resourceCulture);
+    }
+
+    internal static String GetRegistrationRegister()
+    {
+        return GetResourceManager().GetString("RegistrationRegister", resourceCulture);
+    }
+
+    internal static String GetRegistrationClose()
+    {
+        return GetResourceManager().GetString("RegistrationClose", resourceCulture);
+    }
+
+    internal static String GetLicenseReadFailed()
+    {
+        return GetResourceManager().GetString("LicenseReadFailed", resourceCulture);
+    }
+
+    internal static String GetKeyRefused()
+    {
+        return GetResourceManager().GetString("KeyRefused", resourceCulture);
+    }
+
     internal static String MSG_INVALID_SHUTDOWN_ERROR_CODE
     {
         get
