@@ -10,7 +10,7 @@ internal sealed class PixelReader16 : PixelReaderBase
     {
         if (this.alf == 0x10)
         {
-            int num = (int) this.alc.ReadByte();
+            int num = (int) this.alc.ReadUInt16();
             // Each channel is shifted down, masked, then scaled to 0..255 with truncating
             // division. With mask 0x1F, 16 becomes 16*255/31 = 131. bfo, bfp and bfq must be
             // nonzero.
