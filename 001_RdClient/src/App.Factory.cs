@@ -1,5 +1,9 @@
 using System;
 using System.Drawing;
+using DockPosition = WeifenLuo.WinFormsUI.Docking.DockState;
+using gm = WeifenLuo.WinFormsUI.Docking.AutoHideStripBase;
+using gp = WeifenLuo.WinFormsUI.Docking.DockPaneCaptionBase;
+using hn = WeifenLuo.WinFormsUI.Docking.DockAlignment;
 
 internal sealed partial class FactoryRegistry
 {
@@ -171,7 +175,7 @@ internal sealed partial class FactoryRegistry
 	{
 		// The wrapper and provider factories are guarded by the dez() count of dix(), not by the
 		// view lists.
-		if (GetWorkspace().dix().dez() > 0)
+		if (GetWorkspace().dix().Count > 0)
 		{
 			throw new InvalidOperationException();
 		}
@@ -189,7 +193,7 @@ internal sealed partial class FactoryRegistry
 
 	public void SetProviderFactory(IProviderFactory value)
 	{
-		if (GetWorkspace().dix().dez() > 0)
+		if (GetWorkspace().dix().Count > 0)
 		{
 			throw new InvalidOperationException();
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using DragItem = WeifenLuo.WinFormsUI.Docking.IDockDragSource;
 
 /// <summary>
 /// Base implementation for controls that show the documents of a host as selectable and draggable items.
@@ -113,9 +114,9 @@ internal abstract partial class DraggableItemControl : Control
         // the cast otherwise throws.
         if (e.Button == MouseButtons.Left &&
             GetHost().GetPanel().IsAutoHideEnabled() &&
-                GetHost().IsStripEnabled() && GetHost().GetActiveDocument().GetContent().IsActive())
+                GetHost().IsStripEnabled() && GetHost().GetActiveDocument().GetDockHandler().AllowEndUserDocking)
         {
-            GetHost().GetPanel().ShowItem((DragItem)GetHost().GetActiveDocument().GetContent());
+            GetHost().GetPanel().ShowItem((DragItem)GetHost().GetActiveDocument().GetDockHandler());
         }
     }
 
@@ -165,9 +166,9 @@ internal abstract partial class DraggableItemControl : Control
                 DocumentForm document = GetLayout().GetItem(index).GetDocument();
                 // Toggles floating only if the target state is allowed. The return below avoids
                 // passing the message to the base a second time.
-                if (document.GetContent().GetAllowedState(!document.GetContent().IsFloating()) != 0)
+                if (document.GetDockHandler().CheckDockState(!document.GetDockHandler().IsFloat) != 0)
                 {
-                    document.GetContent().SetFloating(!document.GetContent().IsFloating());
+                    document.GetDockHandler().IsFloat = !document.GetDockHandler().IsFloat;
                 }
             }
             return;

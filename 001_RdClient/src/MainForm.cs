@@ -13,6 +13,7 @@ using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
+using DockPosition = WeifenLuo.WinFormsUI.Docking.DockState;
 
 using RdClient;
 using RdClient.Networking;
