@@ -5,6 +5,7 @@ using System.Management;
 using System.Windows.Forms;
 using RdClient;
 using WeifenLuo.WinFormsUI.Docking;
+using DockPosition = WeifenLuo.WinFormsUI.Docking.DockState;
 
 internal sealed class RdpClientForm : RdpClientFormBase, ConnectionBase
 {

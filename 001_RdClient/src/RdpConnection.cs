@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using AxMSTSCLib;
 using MSTSCLib;
 using RdClient;
+using DockPosition = WeifenLuo.WinFormsUI.Docking.DockState;
 
 /// <summary>
 /// Docked tab that hosts the RDP ActiveX client for one desktop node. It sets the server, port,

@@ -120,7 +120,7 @@ namespace AxMSTSCLib
 			CloseClient();
 			int current = ++attempt;
 			connected = 2;
-			ui = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+			ui = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
 			string server = Server;
 			int port = AdvancedSettings2.RDPPort;
 			TcpClient opening = new TcpClient();
@@ -258,7 +258,7 @@ namespace AxMSTSCLib
 		/// </summary>
 		protected override void OnParentChanged(EventArgs e)
 		{
-			if (Parent != null)
+			if (Parent != null && GetOcx().GetType() == typeof(RdpClientOcx))
 			{
 				OcxField.SetValue(this, RdpClientOcx.Create(this, Parent.GetType()));
 			}
