@@ -266,6 +266,7 @@ internal sealed class EventLogViewer : UserControl
         if (disposing && (this.components != null))
         {
             this.components.Dispose();
+            this.eventLog.Dispose();
         }
         base.Dispose(disposing);
     }

@@ -12,9 +12,6 @@ public class ResourceTests
 		{
 			ImageList images = (ImageList)typeof(EventLogViewer).GetField("imageList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewer);
 			Assert.Equal(3, images.Images.Count);
-			// The viewer leaves its EventLog to the finalizer, where Mono's local log touches an
-			// already finalized watcher and fails the domain's unload: close it while it is alive.
-			((IDisposable)typeof(EventLogViewer).GetField("eventLog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewer)).Dispose();
 		}
 	}
 
