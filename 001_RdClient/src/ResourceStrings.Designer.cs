@@ -1923,6 +1923,26 @@ internal sealed class ResourceStrings
         return GetResourceManager().GetString("KeyRefused", resourceCulture);
     }
 
+    internal static String GetNodeNameMissing()
+    {
+        return GetResourceManager().GetString("NodeNameMissing", resourceCulture);
+    }
+
+    internal static String GetNodeServerMissing()
+    {
+        return GetResourceManager().GetString("NodeServerMissing", resourceCulture);
+    }
+
+    internal static String GetNodeFolderMissing()
+    {
+        return GetResourceManager().GetString("NodeFolderMissing", resourceCulture);
+    }
+
+    internal static String GetNodeMacInvalid()
+    {
+        return GetResourceManager().GetString("NodeMacInvalid", resourceCulture);
+    }
+
     internal static String MSG_INVALID_SHUTDOWN_ERROR_CODE
     {
         get
