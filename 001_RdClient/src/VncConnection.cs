@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
+using DockPosition = WeifenLuo.WinFormsUI.Docking.DockState;
 using System.Drawing;
 
 internal sealed class VncConnection : BaseForm, ConnectionBase
@@ -200,5 +201,36 @@ internal sealed class VncConnection : BaseForm, ConnectionBase
 	{
 		// Closing the form is how this explicit ConnectionBase member is carried out.
 		Close();
+	}
+
+	// ConnectionBase's names, through which MainForm drives the session, for the members above.
+	void ConnectionBase.AddConnectionStateHandler(ConnectionStateChangedHandler handler)
+	{
+		ConnectionStateChanged += handler;
+	}
+
+	void ConnectionBase.AddStatusMessageHandler(StatusMessageHandler handler)
+	{
+		StatusMessage += handler;
+	}
+
+	void ConnectionBase.ConfigureAndConnect()
+	{
+		Connect();
+	}
+
+	void ConnectionBase.DisconnectAndStartTimer()
+	{
+		Disconnect();
+	}
+
+	void ConnectionBase.ReportConnected()
+	{
+		NotifyHotkeyPressed();
+	}
+
+	void ConnectionBase.ReportSpecialKeyPressed()
+	{
+		CopyScreenshot();
 	}
 }

@@ -30,18 +30,18 @@ public sealed class VncServers : IDisposable
 
 public sealed class VncServer : IDisposable
 {
-	[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
-	[DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr display);
+	[DllImport("libX11.so.6")] internal static extern IntPtr XOpenDisplay(string name);
+	[DllImport("libX11.so.6")] internal static extern IntPtr XDefaultRootWindow(IntPtr display);
 	[DllImport("libX11.so.6")] static extern IntPtr XCreateSimpleWindow(IntPtr display, IntPtr parent, int x, int y, uint width, uint height, uint border, IntPtr borderPixel, IntPtr background);
 	[DllImport("libX11.so.6")] static extern int XSetWindowBackground(IntPtr display, IntPtr window, IntPtr pixel);
 	[DllImport("libX11.so.6")] static extern int XClearWindow(IntPtr display, IntPtr window);
 	[DllImport("libX11.so.6")] static extern int XMapWindow(IntPtr display, IntPtr window);
 	[DllImport("libX11.so.6")] static extern int XMoveWindow(IntPtr display, IntPtr window, int x, int y);
-	[DllImport("libX11.so.6")] static extern int XSync(IntPtr display, bool discard);
-	[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+	[DllImport("libX11.so.6")] internal static extern int XSync(IntPtr display, bool discard);
+	[DllImport("libX11.so.6")] internal static extern int XCloseDisplay(IntPtr display);
 
 	internal readonly int Port;
-	readonly int number;
+	internal readonly int number;
 	readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 	readonly List<Process> processes = new List<Process>();
 	readonly IntPtr display, window;
@@ -132,7 +132,7 @@ public sealed class VncViewerTests : IClassFixture<VncServers>
 	}
 
 	/// <summary>Pumps the thread's messages until condition holds (true) or 10 s pass (false).</summary>
-	static bool WaitFor(Func<bool> condition)
+	internal static bool WaitFor(Func<bool> condition)
 	{
 		for (var watch = Stopwatch.StartNew(); watch.ElapsedMilliseconds < 10000; Thread.Sleep(20))
 		{
