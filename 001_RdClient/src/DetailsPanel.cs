@@ -10,7 +10,7 @@ using RdClient.Networking;
 /// The right pad with the selected node's settings, one read-only row each: what the node and
 /// its desktop hold.
 /// </summary>
-internal sealed partial class DetailsPanel : BaseForm
+internal sealed class DetailsPanel : BaseForm
 {
 	#region Fields
 	private ListView listView;
@@ -22,13 +22,19 @@ internal sealed partial class DetailsPanel : BaseForm
 	internal DetailsPanel()
 	{
 		this.InitializeComponent();
-		this.ListenToSelection();
+		MainForm.AddNodeSelectedListener(new NodeSelectedHandler(this.OnNodeSelected));
 	}
 
 	/// <summary>
-	/// Adds OnNodeSelected to MainForm's node-selected listeners (PaneListeners.cs).
+	/// The pane stops following the selection when it is disposed.
 	/// </summary>
-	partial void ListenToSelection();
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing)
+			MainForm.RemoveNodeSelectedListener(new NodeSelectedHandler(this.OnNodeSelected));
+		base.Dispose(disposing);
+	}
+
 	#endregion
 
 	#region Operations

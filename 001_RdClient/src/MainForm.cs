@@ -302,6 +302,11 @@ internal sealed partial class MainForm : Form
 				{
 					item.Enabled = false;
 				}
+				catch (CultureNotFoundException)
+				{
+					// A culture this system does not know is unavailable as well.
+					item.Enabled = false;
+				}
 			}
 
 			if (cultureListeners != null)

@@ -9,7 +9,7 @@ using RdClient;
 /// The right pads: the selected node's summary (session state, reachability, session size) above
 /// the event log.
 /// </summary>
-internal sealed partial class RightPadsPanel : BaseForm
+internal sealed class RightPadsPanel : BaseForm
 {
 	#region Fields
 	private ListView summaryView;
@@ -26,13 +26,9 @@ internal sealed partial class RightPadsPanel : BaseForm
 	internal RightPadsPanel()
 	{
 		this.InitializeComponent();
-		this.ListenToSelection();
+		MainForm.AddNodeSelectedListener(new NodeSelectedHandler(this.OnNodeSelected));
 	}
 
-	/// <summary>
-	/// Adds OnNodeSelected to MainForm's node-selected listeners (PaneListeners.cs).
-	/// </summary>
-	partial void ListenToSelection();
 	#endregion
 
 	#region Operations
@@ -79,10 +75,13 @@ internal sealed partial class RightPadsPanel : BaseForm
 
 	#region Dispose
 	/// <summary>
-	/// The log viewer, a child control, is disposed with the pane.
+	/// The log viewer, a child control, is disposed with the pane; the pane stops following the
+	/// selection.
 	/// </summary>
 	protected override void Dispose(bool disposing)
 	{
+		if (disposing)
+			MainForm.RemoveNodeSelectedListener(new NodeSelectedHandler(this.OnNodeSelected));
 		if (disposing && this.node != null)
 			this.node.RemoveStateHandler(new StateChangedCallback(this.OnStateChanged));
 		base.Dispose(disposing);

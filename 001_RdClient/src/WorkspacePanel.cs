@@ -9,6 +9,16 @@ using WeifenLuo.WinFormsUI.Docking;
 /// </summary>
 internal class WorkspacePanel : DockPanel
 {
+	#region Construction
+	/// <summary>
+	/// The panel fills the form it is placed on.
+	/// </summary>
+	public WorkspacePanel()
+	{
+		Dock = System.Windows.Forms.DockStyle.Fill;
+	}
+	#endregion
+
 	#region Settings
 	public void SetSkin(DockPanelSkin skin) { Theme = new AppDockTheme(skin); }
 
