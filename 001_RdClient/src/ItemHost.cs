@@ -412,10 +412,14 @@ internal sealed class ItemHost : Control
 			e.Graphics.DrawImage(image, ClientRectangle);
 	}
 
+	/// <summary>A viewer being disposed closes its connection and no longer tells its owner.</summary>
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing)
+		{
+			closed = null;
 			daj();
+		}
 		base.Dispose(disposing);
 	}
 
