@@ -1132,10 +1132,9 @@ internal sealed partial class MainForm : Form
 
 
 	/// <summary>
-	/// Moves the node one place within its parent. The index is read again after RemoveAt. The
-	/// decrement still points one slot up only if the removed node's Index reflects its old
-	/// position, so keep the remove/insert order as it is. The top node, with index 0, cannot move
-	/// up.
+	/// Moves the node one place within its parent. The index is read before RemoveAt, since a
+	/// removed node's Index need not keep its old position. The top node, with index 0, cannot
+	/// move up.
 	/// </summary>
 	private void OnMoveUp(object sender, EventArgs e)
 	{
@@ -1143,8 +1142,9 @@ internal sealed partial class MainForm : Form
 		if (node.Level > 0 && node.Index > 0)
 		{
 			ConnectionNode parent = node.GetParentNode();
-			parent.GetChildNodes().RemoveAt(node.Index);
-			parent.GetChildNodes().Insert(node.Index - 1, node);
+			int index = node.Index;
+			parent.GetChildNodes().RemoveAt(index);
+			parent.GetChildNodes().Insert(index - 1, node);
 			this.treeForm.GetTreeView().SelectNode(node);
 		}
 	}
@@ -1158,8 +1158,9 @@ internal sealed partial class MainForm : Form
 		if (node.Level > 0 && node.Index + 1 < node.GetParentNode().GetNodeCount(false))
 		{
 			ConnectionNode parent = node.GetParentNode();
-			parent.GetChildNodes().RemoveAt(node.Index);
-			parent.GetChildNodes().Insert(node.Index + 1, node);
+			int index = node.Index;
+			parent.GetChildNodes().RemoveAt(index);
+			parent.GetChildNodes().Insert(index + 1, node);
 			this.treeForm.GetTreeView().SelectNode(node);
 		}
 	}
