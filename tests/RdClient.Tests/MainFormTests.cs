@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using RdClient;
+using RdClient.Networking;
+using Xunit;
+
+/// <summary>
+/// The window's jobs through MainForm as the program builds it (Main: the splash, the command
+/// line), its private menu handlers invoked by name as a click would, with the tree's selection.
+/// </summary>
+public class MainFormTests : IDisposable
+{
+	private readonly string store = Path.Combine(Path.GetTempPath(), "rdmain-" + Guid.NewGuid().ToString("N"));
+	private readonly List<SelectionEventArgs> messages = new List<SelectionEventArgs>();
+	private readonly List<string> boxes = new List<string>();
+	private readonly Timer boxCloser = new Timer { Interval = 100 };
+	private MainForm form;
+
+	public MainFormTests()
+	{
+		Directory.CreateDirectory(store);
+		Environment.SetEnvironmentVariable("RDCLIENT_WMI_STORE", store);
+		// A message box (a modal form) would wait for a user: it is noted and closed.
+		boxCloser.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes.Add(f.Text); f.Close(); });
+		boxCloser.Start();
+	}
+
+	public void Dispose()
+	{
+		boxCloser.Dispose();
+		if (form != null)
+		{
+			form.Close();
+			form.Dispose();
+			// The panes take their node listeners away when disposed; the window's own culture listener stays.
+			MainForm.RemoveCultureListener((CultureChangedHandler)Delegate.CreateDelegate(typeof(CultureChangedHandler), form, "OnCultureChanged"));
+		}
+		Environment.SetEnvironmentVariable("RDCLIENT_WMI_STORE", null);
+		Directory.Delete(store, true);
+	}
+
+	/// <summary>Saves a settings file with one folder of these desktops and starts the window on it</summary>
+	private ConnectionNode Start(params RemoteDesktop[] desktops)
+	{
+		AppConfig.GetFolders().Clear();
+		AppConfig.GetFolders().Add(new Folder("Office"));
+		AppConfig.GetFolders()[0].GetNodes().AddRange(desktops);
+		AppConfig.Current = new AppSettings { WindowState = FormWindowState.Normal, Width = 800, Height = 600 };
+		string file = Path.Combine(store, "settings.rdc");
+		AppConfig.Save(file);
+		AppConfig.GetFolders().Clear();
+
+		AboutDialog splash = new AboutDialog();
+		splash.Show();
+		form = new MainForm(new[] { file }, splash);
+		form.AddStatusListener(messages.Add);
+		form.Show();
+		Application.DoEvents();
+		return form.GetTreePanel().GetTreeView().GetRootNode().GetChildNodes()[0];
+	}
+
+	private static RemoteDesktop Desktop(string name, string server, params byte[][] macs)
+	{
+		RemoteDesktop desktop = new RemoteDesktop();
+		desktop.SetDisplayName(name);
+		desktop.SetServer(server);
+		desktop.GetRdpDesktop().SetCredential(new Credential("admin", StringCipher.Encrypt("pw"), "CORP"));
+		desktop.SetMacAddresses(macs.Select(m => new MACAddress(m)).ToArray());
+		return desktop;
+	}
+
+	/// <summary>Selects the node and runs the handler as its menu item or button would; it shows no message box</summary>
+	private void Click(string handler, ConnectionNode node)
+	{
+		form.GetTreePanel().GetTreeView().SelectNode(node);
+		typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+		Application.DoEvents();
+		Assert.Empty(boxes);
+	}
+
+	private static bool WaitFor(Func<bool> condition)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!condition() && watch.ElapsedMilliseconds < 10000)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(50);
+		}
+		return condition();
+	}
+
+	private string[] TakeCalls()
+	{
+		string log = Path.Combine(store, "calls.log");
+		string[] calls = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+		File.Delete(log);
+		return calls;
+	}
+
+	[Fact]
+	public void SaveFromTheWindowWritesTheOrderAndViewThatReloadReadsBack()
+	{
+		ConnectionNode folder = Start(Desktop("Alpha", "192.0.2.10"), Desktop("Beta", "192.0.2.11"));
+		Assert.Equal(new[] { "Alpha", "Beta" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+		Click("OnMoveDown", folder.GetChildNodes()[0]);
+		Click("OnToggleToolBar", folder);
+		Click("OnSave", folder);
+		Assert.Equal(MessageKind.Information, messages.Last().Target());
+
+		AppConfig.GetFolders().Clear();
+		AppConfig.Current = new AppSettings();
+		Click("OnReload", folder);
+		Assert.Equal(new[] { "Beta", "Alpha" }, AppConfig.GetFolders()[0].GetNodes().ConvertAll(d => d.GetDisplayName()));
+		folder = form.GetTreePanel().GetTreeView().GetRootNode().GetChildNodes()[0];
+		Assert.Equal(new[] { "Beta", "Alpha" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
+		Assert.False(AppConfig.Current.ShowToolStrip);
+		Assert.False(((ToolStrip)typeof(MainForm).GetField("toolStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Visible);
+	}
+
+	[Fact]
+	public void PowerActionsOnAGroupReachItsOnlineHostOnlyWithTheDecryptedCredential()
+	{
+		string scope = "-287576627127.0.0.1-287576638";
+		File.WriteAllText(Path.Combine(store, "localhost.xml"), "<host user='admin' password='pw'><instance namespace='" + scope + "' class='-287576744'/></host>");
+		ConnectionNode folder = Start(Desktop("Here", "127.0.0.1"), Desktop("Nowhere", "192.0.2.1"));
+		Assert.True(WaitFor(() => folder.GetChildNodes()[0].IsSessionActive()));
+		Assert.False(folder.GetChildNodes()[1].IsSessionActive());
+
+		string call = "localhost\t" + scope + "\t{0}\t{1}\tadmin\tpw\t-287580077CORP";
+		Click("OnLogOff", folder);
+		Assert.Equal(new[] { String.Format(call, "-287576744", "-287576900") + "\t-287576952=-287576933\t-287576941=4" }, TakeCalls());
+		Click("OnRestart", folder);
+		Assert.Equal(new[] { String.Format(call, "-287576744", "-287576857") }, TakeCalls());
+		Click("OnShutdown", folder);
+		Assert.Equal(new[] { String.Format(call, "-287576744", "-287576840") }, TakeCalls());
+		Click("OnSuspend", folder);
+		Assert.Equal(new[] { "-287576801", "-287576728" }.Select(p => String.Format(call, "-287576624", "-287576772") + "\t-287576783=" + p), TakeCalls());
+		Assert.All(messages, m => Assert.Equal(MessageKind.Warning, m.Target()));
+
+		File.WriteAllText(Path.Combine(store, "localhost.xml"), "<host user='admin' password='other'/>");
+		Click("OnLogOff", folder);
+		Assert.Empty(TakeCalls());
+		Assert.Equal(MessageKind.Error, messages.Last().Target());
+		Assert.Contains("Access is denied", messages.Last().Name());
+	}
+
+	[Fact]
+	public void WakeSendsAMagicPacketToEachMacOfTheOfflineHost()
+	{
+		byte[][] macs = { new byte[] { 2, 0, 0x5e, 0x10, 0x20, 0x30 }, new byte[] { 2, 0, 0x5e, 0x10, 0x20, 0x31 } };
+		ConnectionNode folder = Start(Desktop("Nowhere", "192.0.2.1", macs));
+		using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Parse("127.255.255.255"), 12287)))
+		{
+			receiver.Client.ReceiveTimeout = 5000;
+			Click("OnWake", folder.GetChildNodes()[0]);
+			IPEndPoint sender = null;
+			byte[][] packets = { receiver.Receive(ref sender), receiver.Receive(ref sender) };
+			Assert.Equal(0, receiver.Available);
+			Assert.All(packets, p => Assert.True(p.Take(6).All(b => b == 0xFF)));
+			Assert.Equal(macs, packets.Select(p => p.Skip(6 + 15 * 6).Take(6).ToArray()));
+		}
+		Assert.Equal(MessageKind.Warning, messages.Last().Target());
+	}
+
+	[Fact]
+	public void UnknownDisconnectReasonGivesTheGenericTextWithItsNumber()
+	{
+		string text = MainForm.GetLocalizedString(98765);
+		Assert.Equal(String.Format(ResourceStrings.GetUnknownDisconnectReason(), 98765), text);
+		Assert.Contains("98765", text);
+	}
+}
