@@ -368,6 +368,21 @@ internal sealed class ItemHost : Control
 		return true;
 	}
 
+	/// <summary>
+	/// The session's own hot key, Ctrl+Alt+End, is not the server's: its key-down is handed on
+	/// to the session form's window, which sends Ctrl+Alt+Del for it.
+	/// </summary>
+	protected override void WndProc(ref Message m)
+	{
+		if (m.Msg == 0x100 && Parent != null && ((Keys)(int)(long)m.WParam | ModifierKeys) == (Keys.End | Keys.Control | Keys.Alt))
+		{
+			Message message = Message.Create(Parent.Handle, m.Msg, m.WParam, m.LParam);
+			Parent.WindowTarget.OnMessage(ref message);
+			return;
+		}
+		base.WndProc(ref m);
+	}
+
 	/// <summary>The keysym of a key that KeyPress gives no printable character for (0 for none).</summary>
 	private static int GetKeysym(KeyEventArgs e)
 	{

@@ -79,8 +79,9 @@ public sealed class VncSessionTests : IClassFixture<VncServers>, IDisposable
 	}
 
 	/// <summary>
-	/// The key-down the session's window gets for End with Ctrl and Alt held (no key is held on the
-	/// test's display, so the modifiers come in the message) reaches the Xvnc as Ctrl+Alt+Del.
+	/// The key-down the viewer (which has the focus) gets for End with Ctrl and Alt held (no key is
+	/// held on the test's display, so the modifiers come in the message) is handed on to the
+	/// session's window and reaches the Xvnc as Ctrl+Alt+Del.
 	/// </summary>
 	[Fact]
 	public void CtrlAltEndSendsCtrlAltDel()
@@ -91,8 +92,9 @@ public sealed class VncSessionTests : IClassFixture<VncServers>, IDisposable
 		// KeyPressMask | KeyReleaseMask on the root window: the keys reach it (no window under the pointer takes them).
 		XSelectInput(display, VncServer.XDefaultRootWindow(display), (IntPtr)3);
 		VncServer.XSync(display, false);
-		Message message = Message.Create(session.Handle, 0x100, (IntPtr)(Keys.End | Keys.Control | Keys.Alt), IntPtr.Zero);
-		session.WindowTarget.OnMessage(ref message);
+		Control viewer = session.Controls[0];
+		Message message = Message.Create(viewer.Handle, 0x100, (IntPtr)(Keys.End | Keys.Control | Keys.Alt), IntPtr.Zero);
+		viewer.WindowTarget.OnMessage(ref message);
 		var keys = new List<string>();
 		byte[] e = new byte[192];
 		VncViewerTests.WaitFor(() => {
