@@ -102,18 +102,18 @@ internal sealed class ConnectionInfo
             throw new ConnectionException(string.Format(AppConfig.Current.Culture, ResourceStrings.GetFailedToConnectToVdiServer(), hostname));
         }
 
-        // Invokes "reboot" or "shutdown" on the VDI server.
+        // Invokes "reboot", "shutdown" or a requested state (Enabled, Saved) on the VDI server.
         try
         {
-            // Any action other than these two and LOG_OFF_ALL_SESSIONS falls through both branches
-            // and does nothing.
-            if (action == SessionFlags.SHUT_DOWN || action == SessionFlags.FORCED_RESTART)
+            bool requestedState = action == SessionFlags.Enabled || action == SessionFlags.Saved;
+            if (action == SessionFlags.SHUT_DOWN || action == SessionFlags.FORCED_RESTART || requestedState)
             {
-                ManagementBaseObject methodLines = server.GetMethodParameters("Win32Shutdown");
-                // The enum value is passed unchanged as the Win32Shutdown flags, so the
-                // SessionFlags values must match the flag values the method expects.
-                methodLines["Flags"] = (uint)action;
-                ManagementBaseObject managementBaseObject = server.InvokeMethod("Win32Shutdown", methodLines, null);
+                string methodName = requestedState ? "RequestStateChange" : "Win32Shutdown";
+                ManagementBaseObject methodLines = server.GetMethodParameters(methodName);
+                // The enum value is passed unchanged as the Win32Shutdown flags or the requested
+                // state, so the SessionFlags values must match the values the methods expect.
+                methodLines[requestedState ? "RequestedState" : "Flags"] = (uint)action;
+                ManagementBaseObject managementBaseObject = server.InvokeMethod(methodName, methodLines, null);
                 uint shutdownReturnCode = (uint)managementBaseObject["ReturnValue"];
                 if (shutdownReturnCode == 0x1000) // "Shutdown In Progress" 
                 {

@@ -76,13 +76,13 @@ public class MainFormTests : IDisposable
 		return desktop;
 	}
 
-	/// <summary>Selects the node and runs the handler as its menu item or button would; it shows no message box</summary>
-	private void Click(string handler, ConnectionNode node)
+	/// <summary>Selects the node and runs the handler as its menu item or button would; it shows that many message boxes (none unless told)</summary>
+	private void Click(string handler, ConnectionNode node, int boxCount = 0)
 	{
 		form.GetTreePanel().GetTreeView().SelectNode(node);
 		typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
 		Application.DoEvents();
-		Assert.Empty(boxes);
+		Assert.Equal(boxCount, boxes.Count);
 	}
 
 	private static bool WaitFor(Func<bool> condition)
@@ -168,6 +168,29 @@ public class MainFormTests : IDisposable
 			Assert.Equal(macs, packets.Select(p => p.Skip(6 + 15 * 6).Take(6).ToArray()));
 		}
 		Assert.Equal(MessageKind.Warning, messages.Last().Target());
+	}
+
+	[Fact]
+	public void WakeOfAnOfflineHostWithAHyperVHostRequestsTheEnabledStateOfItsVirtualMachine()
+	{
+		RemoteDesktop desktop = Desktop("Sleeper", "192.0.2.9");
+		desktop.GetHyperVDesktop().GetHost().SetName("192.0.2.5");
+		desktop.GetHyperVDesktop().SetCredential(new Credential("admin", StringCipher.Encrypt("pw"), "CORP"));
+		string instance = "<instance class='Win32_OperatingSystem'><p name='Name'>vm-192.0.2.9</p></instance>";
+		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + instance + "</host>");
+		ConnectionNode host = Start(desktop).GetChildNodes()[0];
+
+		Click("OnWake", host);
+		Assert.Equal(new[] { "192.0.2.5\troot\\cimv2\tWin32_OperatingSystem\tRequestStateChange\tadmin\tpw\tntlmdomain:CORP\tRequestedState=2" }, TakeCalls());
+		Assert.Equal(String.Format(ResourceStrings.GetVmStarting(), "192.0.2.9", "Sleeper"), messages.Last().Name());
+
+		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + instance
+			+ "<method class='Win32_OperatingSystem' name='RequestStateChange'><p name='ReturnValue' type='UInt32'>32775</p></method></host>");
+		Click("OnWake", host, 1);
+		Assert.Single(TakeCalls());
+		Assert.Equal(MessageKind.Error, messages.Last().Target());
+		Assert.Equal(String.Format(ResourceStrings.GetVmStartFailed(), "192.0.2.9", "192.0.2.9", "Sleeper")
+			+ String.Format(ResourceStrings.MSG_INVALID_SHUTDOWN_ERROR_CODE, 32775), messages.Last().Name());
 	}
 
 	[Fact]
