@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -85,16 +84,6 @@ public class MainFormTests : IDisposable
 		Assert.Equal(boxCount, boxes.Count);
 	}
 
-	private static bool WaitFor(Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 10000)
-		{
-			Application.DoEvents();
-			System.Threading.Thread.Sleep(50);
-		}
-		return condition();
-	}
 
 	private string[] TakeCalls()
 	{
@@ -131,7 +120,7 @@ public class MainFormTests : IDisposable
 		string scope = "-287576627127.0.0.1-287576638";
 		File.WriteAllText(Path.Combine(store, "localhost.xml"), "<host user='admin' password='pw'><instance namespace='" + scope + "' class='-287576744'/></host>");
 		ConnectionNode folder = Start(Desktop("Here", "127.0.0.1"), Desktop("Nowhere", "192.0.2.1"));
-		Assert.True(WaitFor(() => folder.GetChildNodes()[0].IsSessionActive()));
+		Assert.True(VncViewerTests.WaitFor(() => folder.GetChildNodes()[0].IsSessionActive()));
 		Assert.False(folder.GetChildNodes()[1].IsSessionActive());
 
 		string call = "localhost\t" + scope + "\t{0}\t{1}\tadmin\tpw\t-287580077CORP";

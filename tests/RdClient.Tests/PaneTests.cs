@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using RdClient;
@@ -55,16 +54,6 @@ public class PaneTests
 		return list.Items.Cast<ListViewItem>().Select(item => item.Text + "=" + item.SubItems[1].Text).ToArray();
 	}
 
-	private static bool WaitFor(Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 10000)
-		{
-			Application.DoEvents();
-			System.Threading.Thread.Sleep(50);
-		}
-		return condition();
-	}
 
 	[Fact]
 	public void PanesShowTheTreeTheSelectedDesktopAndTheLogAndKeepAppConfigInStep()
@@ -90,7 +79,7 @@ public class PaneTests
 			string text = "pane test " + Guid.NewGuid();
 			PiSoLib.Windows.Log.Info(text);
 			Control log = pads.Controls.OfType<EventLogViewer>().Single();
-			Assert.True(WaitFor(() => Rows(log).Any(row => row.EndsWith(text))));
+			Assert.True(VncViewerTests.WaitFor(() => Rows(log).Any(row => row.EndsWith(text))));
 
 			// Moved in the tree as MainForm's OnMoveDown does: SaveLayout gives AppConfig that order.
 			ConnectionNode first = folder.GetChildNodes()[0];
@@ -118,7 +107,7 @@ public class PaneTests
 			ConnectionNode here = folder.GetChildNodes()[0], nowhere = folder.GetChildNodes()[1];
 			tree.GetTreeView().SelectNode(here);
 
-			Assert.True(WaitFor(() => here.IsSessionActive()));
+			Assert.True(VncViewerTests.WaitFor(() => here.IsSessionActive()));
 			Assert.Equal((int)ImageKind.DesktopReachable, here.ImageIndex);
 			Assert.Contains("Reachable=Yes", Rows(pads));
 			Assert.False(nowhere.IsSessionActive());

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -75,14 +74,6 @@ public class RdpTests : IDisposable
 		return session;
 	}
 
-	private static void WaitFor(Func<bool> condition)
-	{
-		for (Stopwatch watch = Stopwatch.StartNew(); !condition() && watch.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(10))
-		{
-			Application.DoEvents();
-		}
-		Assert.True(condition());
-	}
 
 	private static RdpClientControl Control(ConnectionBase session)
 	{
@@ -94,7 +85,7 @@ public class RdpTests : IDisposable
 	{
 		ConnectionBase session = Open(new RdpConnection(Node(Port, "bob")));
 		session.ConfigureAndConnect();
-		WaitFor(() => states.Count == 1);
+		Assert.True(VncViewerTests.WaitFor(() => states.Count == 1));
 		RdpClientControl control = Control(session);
 
 		Assert.Equal(ConnectionState.Connected, states[0]);
@@ -113,7 +104,7 @@ public class RdpTests : IDisposable
 		Assert.Equal(2, messages.Count);
 
 		session.DisconnectAndStartTimer();
-		WaitFor(() => states.Count == 2);
+		Assert.True(VncViewerTests.WaitFor(() => states.Count == 2));
 		Assert.Equal(ConnectionState.Disconnected, states[1]);
 		Assert.Equal(1, node.GetSelectionIndex());
 		Assert.Equal(0, node.GetOrdinal());
@@ -127,7 +118,7 @@ public class RdpTests : IDisposable
 		listener.Stop();
 		ConnectionBase session = Open(new RdpConnection(Node(port, "bob")));
 		session.ConfigureAndConnect();
-		WaitFor(() => states.Count == 1);
+		Assert.True(VncViewerTests.WaitFor(() => states.Count == 1));
 
 		Assert.Equal(ConnectionState.Disconnected, states[0]);
 		Assert.Equal(516, node.GetSelectionIndex());
@@ -156,7 +147,7 @@ public class RdpTests : IDisposable
 			// The reachability monitor finds the VM's management object while it polls the host.
 			node.GetConnectionInfo().GetRemoteState();
 			session.ConfigureAndConnect();
-			WaitFor(() => states.Count == 1);
+			Assert.True(VncViewerTests.WaitFor(() => states.Count == 1));
 
 			Assert.Equal(ConnectionState.Connected, states[0]);
 			Assert.True(listener.Pending());
