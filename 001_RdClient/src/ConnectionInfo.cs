@@ -135,31 +135,30 @@ internal sealed class ConnectionInfo
             }
             else if (action == SessionFlags.LOG_OFF_ALL_SESSIONS)
             {
-                // Only the first related instance receives the log-off call.
+                // Every related instance receives the log-off call; with none, nothing is called.
                 ManagementObjectCollection refSessions = server.GetRelated("Win32_LoggedOnUser");
 
-                ManagementObjectCollection.ManagementObjectEnumerator enumerator = refSessions.GetEnumerator();
-                enumerator.MoveNext();
-                ManagementObject refSession = (ManagementObject)enumerator.Current;
-
-                ManagementBaseObject methodLines = refSession.GetMethodParameters("Win32LogOff");
-                methodLines["Force"] = true;
-                methodLines["Flags"] = "0x8"; // Force/Shutdown the session
-                ManagementBaseObject managementBaseObject = refSession.InvokeMethod("Win32LogOff", methodLines, null);
-                uint shutdownReturnCode = (uint)managementBaseObject["ReturnValue"];
-                if (shutdownReturnCode == 0x1000)
+                foreach (ManagementObject refSession in refSessions)
                 {
-                    this.WaitForJob(managementBaseObject);
-                }
-                else if (shutdownReturnCode != 0)
-                {
-                    if (shutdownReturnCode == 0x8001)
+                    ManagementBaseObject methodLines = refSession.GetMethodParameters("Win32LogOff");
+                    methodLines["Force"] = true;
+                    methodLines["Flags"] = "0x8"; // Force/Shutdown the session
+                    ManagementBaseObject managementBaseObject = refSession.InvokeMethod("Win32LogOff", methodLines, null);
+                    uint shutdownReturnCode = (uint)managementBaseObject["ReturnValue"];
+                    if (shutdownReturnCode == 0x1000)
                     {
-                        throw new ArgumentException(ResourceStrings.GetPermissionDenied());
+                        this.WaitForJob(managementBaseObject);
                     }
-                    else
+                    else if (shutdownReturnCode != 0)
                     {
-                        throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, ResourceStrings.MSG_INVALID_SHUTDOWN_ERROR_CODE, shutdownReturnCode));
+                        if (shutdownReturnCode == 0x8001)
+                        {
+                            throw new ArgumentException(ResourceStrings.GetPermissionDenied());
+                        }
+                        else
+                        {
+                            throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, ResourceStrings.MSG_INVALID_SHUTDOWN_ERROR_CODE, shutdownReturnCode));
+                        }
                     }
                 }
             }
@@ -191,6 +190,13 @@ internal sealed class ConnectionInfo
         if (server == null)
         {
             server = this.FindServer(hostname);
+        }
+
+        // FindServer swallows COM errors and can return null; the state then stays 0, as after a
+        // COM error below.
+        if (server == null)
+        {
+            return fraction;
         }
 
         if (licenseService == null)
@@ -407,7 +413,7 @@ internal sealed class ConnectionInfo
     /// <exception cref="System.ArgumentException"></exception>
     private void WaitForJob(ManagementBaseObject initParameters)
     {
-        string shutdownPath = (string)initParameters["ReturnValue"];
+        string shutdownPath = (string)initParameters["Job"];
         ManagementObject s = new ManagementObject(scope, new ManagementPath(shutdownPath), null);
         try
         {

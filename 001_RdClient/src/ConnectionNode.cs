@@ -211,13 +211,15 @@ public sealed class ConnectionNode : TreeNode, ICloneable, IDisposable
                     if (!GetDesktop().IsStatusCheckDisabled())
                     {
                         // With a gateway, the gateway must answer first, and then the connection
-                        // info must report Connected.
+                        // info must report Connected; without a stored credential there is no
+                        // connection info, and the host counts as not reachable.
                         if (!String.IsNullOrEmpty(GetDesktop().GetHyperVDesktop().GetHost().GetName()))
                         {
                             // Check the gateway first, then ask it for the connection status
-                            if (IsHostReachable(GetDesktop().GetHyperVDesktop().GetHost().GetName()))
+                            ConnectionInfo info = GetConnectionInfo();
+                            if (info != null && IsHostReachable(GetDesktop().GetHyperVDesktop().GetHost().GetName()))
                             {
-                                RemoteState status = GetConnectionInfo().GetRemoteState();
+                                RemoteState status = info.GetRemoteState();
                                 reachable = status == RemoteState.Connected;
                             }
                         }

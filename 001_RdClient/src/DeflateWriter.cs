@@ -185,14 +185,13 @@ public sealed class DeflateWriter : Stream
 	/// </remarks>
 	public override void Close()
 	{
-		// Compression errors are swallowed, but the finally block always releases the state and
+		// Closing again (Dispose after Close) does nothing.
+		if (zState == null)
+			return;
+		// Compression errors reach the caller, but the finally block always releases the state and
 		// closes outputStream. After Close, neither field is usable.
 		try {
-			try {
-				FinishCompression();
-			} catch (Exception)
-			{
-			}
+			FinishCompression();
 		} finally {
 			ReleaseState();
 			outputStream.Close();
@@ -241,11 +240,11 @@ public sealed class DeflateWriter : Stream
 		}
 	}
 
-	/// <summary>Always returns false.</summary>
+	/// <summary>Always returns true.</summary>
 	public override bool CanWrite
 	{
 		get {
-			return false;
+			return true;
 		}
 	}
 

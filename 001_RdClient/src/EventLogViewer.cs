@@ -29,6 +29,13 @@ internal sealed class EventLogViewer : UserControl
 
     private void EventLog_EntryWritten(object sender, EntryWrittenEventArgs e)
     {
+        // An event log that raises the event on its own thread, whatever SynchronizingObject says
+        // (Mono's does), has it handed on to the UI thread before the list view is touched.
+        if (this.InvokeRequired)
+        {
+            this.BeginInvoke(new EntryWrittenEventHandler(this.EventLog_EntryWritten), sender, e);
+            return;
+        }
         this.allItems.Add(CreateItem(e.Entry));
         // With no filter the list is rebuilt directly. Otherwise, clearing the text raises
         // TextChanged, which rebuilds it, so a new entry always shows and the filter is dropped.
@@ -80,8 +87,14 @@ internal sealed class EventLogViewer : UserControl
     {
         string text = string.Empty;
         // Copies every loaded entry, including ones hidden by the filter, not just the selection.
+        // Entries of other types than information, warning and error have no message subitem and
+        // are left out, as ApplyFilter leaves them out.
         foreach (ListViewItem item in this.allItems)
         {
+            if (item.ImageIndex == -1)
+            {
+                continue;
+            }
             object[] args = new object[] { item.Text, item.SubItems[1].Text };
             text = text + string.Format(CultureInfo.InvariantCulture, ResourceKeyDecoder.DecodeString(-287578119), args);
         }
@@ -128,8 +141,8 @@ internal sealed class EventLogViewer : UserControl
     }
 
     /// <summary>
-    /// SynchronizingObject is this control, so EntryWritten is marshalled to the UI thread and may
-    /// touch the list view directly.
+    /// SynchronizingObject is this control, so EntryWritten is marshalled to the UI thread; where
+    /// the event log ignores it, EventLog_EntryWritten hands itself on.
     /// </summary>
     private void InitializeComponent()
     {

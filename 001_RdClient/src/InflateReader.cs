@@ -130,9 +130,9 @@ public sealed class InflateReader : BinaryReader
 				throw new ZlibException((isWrapped ? ResourceKeyDecoder.ath(-287574183) : ResourceKeyDecoder.ath(-287574208))
 					  + ResourceKeyDecoder.ath(-287574354) + zState.message);
 
-			// The source has ended and this call has produced nothing, so it reports end of
-			// stream.
-			if (streamEnded && (zState.availOut == count))
+			// The source or the compressed stream (1) has ended and this call has produced
+			// nothing, so it reports end of stream.
+			if ((streamEnded || result == 1) && (zState.availOut == count))
 				return -1;
 		} while (zState.availOut == count && result == 0);
 		// Example: count 100 with availOut 40 left returns 60.
@@ -144,7 +144,7 @@ public sealed class InflateReader : BinaryReader
 		int size = 512;
 		if (count < size) size = (int)count;
 		byte[] buffer = new byte[size];
-		int read = StreamUtil.su(BaseStream, buffer, 0, buffer.Length);
+		int read = ReadBlock(buffer, 0, buffer.Length);
 		return read;
 	}
 

@@ -234,7 +234,7 @@ internal sealed class MacAddressLookup
                         ushort connectionStatus = connectionStatusValue.GetValueOrDefault();
                         if (connectionStatusValue != null)
                         {
-                            if ((connectionStatus == 0) || (connectionStatus == 9))
+                            if ((connectionStatus == 2) || (connectionStatus == 9))
                             {
                                 resultSettings.Add(instanceObject);
                             }

@@ -786,14 +786,30 @@ internal sealed partial class MainForm : Form
 
 			if (fileDialog.ShowDialog() == DialogResult.OK)
 			{
-				currentFile = fileDialog.FileName;
-				finishedStartup = true;
+				// The chosen file becomes the current one only once it is written; a failure is
+				// reported as Save reports it.
+				try
+				{
+					this.StoreCurrentSettings();
+					AppConfig.Save(fileDialog.FileName);
 
-				this.StoreCurrentSettings();
-				AppConfig.Save(currentFile);
+					currentFile = fileDialog.FileName;
+					finishedStartup = true;
 
-				//Applies Changes
-				this.ApplyTitleText(currentFile);
+					//Applies Changes
+					this.ApplyTitleText(currentFile);
+				}
+				catch (Exception error)
+				{
+					String errMessage = ResourceStrings.GetSettingsSaveFailed();
+
+					if (statusListeners != null)
+						statusListeners(new SelectionEventArgs(errMessage + error.Message, MessageKind.Error));
+
+					MessageBox.Show(errMessage + error.Message,
+						ResourceStrings.blz(), MessageBoxButtons.OK,
+						MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+				}
 			}
 		}
 		finally

@@ -197,7 +197,7 @@ internal abstract class RdpClientFormBase : BaseForm
          rdpClient.TransportSettings2.GatewayPassword = StringCipher.Decrypt(credential.GetPassword());
       }
       nonScriptableClient.EnableCredSspSupport = true;
-      rdpClient.bad(AuthenticationLevel.NoServerAuthentication);
+      rdpClient.bad(AuthenticationLevel.WarnIfServerAuthenticationFails);
       nonScriptableClient.AllowPromptingForCredentials = false;
       ConfigureCredentials();
       ConfigureSecurityLayer();

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using RdClient;
 
@@ -24,7 +25,8 @@ internal sealed class TreeNodeList : IEnumerator<ConnectionNode>, IList<Connecti
     {
         _nodes = c;
 
-        // Initialize RD tree view node collection
+        // The nodes the collection holds are already the list's items: each is taken as an RD
+        // tree node, and the cursor is set as Add sets it, without adding the node again.
         foreach (TreeNode current in c)
         {
             ConnectionNode node = (ConnectionNode)current;
@@ -34,7 +36,7 @@ internal sealed class TreeNodeList : IEnumerator<ConnectionNode>, IList<Connecti
                 continue;
             }
 
-            Add(node);
+            _iI = 0;
         }
     }
     #endregion Construction
@@ -299,7 +301,9 @@ internal sealed class TreeNodeList : IEnumerator<ConnectionNode>, IList<Connecti
     /// <returns>Tree node.</returns>
     public ConnectionNode InsertKeyed(int index, string text)
     {
-        ConnectionNode node = (ConnectionNode)_nodes.Insert(index, text);
+        ConnectionNode node = new ConnectionNode(RdTreeView.NodeType.Root);
+        node.Text = text;
+        _nodes.Insert(index, node);
         return node;
     }
 
@@ -316,13 +320,12 @@ internal sealed class TreeNodeList : IEnumerator<ConnectionNode>, IList<Connecti
 
     #region IEnumerable<ConnectionNode> Members
     /// <summary>
-    /// Returns the list itself after a reset, so two loops over the same list at once share one
-    /// cursor. foreach calls Dispose at the end, which here only suppresses finalization.
+    /// Returns an enumerator of its own over the nodes, so two loops over the same list at once
+    /// do not share a cursor; the list's own cursor is left untouched.
     /// </summary>
     public IEnumerator<ConnectionNode> GetEnumerator()
     {
-        Reset();
-        return this;
+        return _nodes.Cast<ConnectionNode>().GetEnumerator();
     }
     #endregion IEnumerable<ConnectionNode> Members
 

@@ -138,6 +138,8 @@ namespace MSTSCLib
 	/// <summary>Values of AdvancedSettings.AuthenticationLevel: what the client requires of the server's identity</summary>
 	public enum AuthenticationLevel
 	{
-		NoServerAuthentication = 0
+		NoServerAuthentication = 0,
+		/// <summary>The server is authenticated; where that fails, the user is warned and may cancel</summary>
+		WarnIfServerAuthenticationFails = 2
 	}
 }

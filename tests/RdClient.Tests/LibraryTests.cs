@@ -21,6 +21,24 @@ public class LibraryTests
 	}
 
 	[Fact]
+	public void LogPadCopiesItsEntriesAndLeavesOutEntriesOfOtherTypes()
+	{
+		string log = ResourceKeyDecoder.DecodeString(-287578326);
+		using (EventLog read = new EventLog(log))
+		using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+		{
+			EventLogViewer viewer = new EventLogViewer();
+			form.Controls.Add(viewer);
+			form.Show();
+			EventLog.WriteEntry(log, "audit", EventLogEntryType.SuccessAudit);
+			Assert.True(PaneTests.LogReaches(viewer, "copy test " + Guid.NewGuid()));
+			int shown = read.Entries.Cast<EventLogEntry>().Count(e => e.EntryType != EventLogEntryType.SuccessAudit);
+			viewer.CopyMenuItem.PerformClick();
+			Assert.Equal(string.Concat(Enumerable.Repeat(ResourceKeyDecoder.DecodeString(-287578119), shown)), System.Windows.Forms.Clipboard.GetText());
+		}
+	}
+
+	[Fact]
 	public void LicenceCipher_RoundTripsLicenceBytes()
 	{
 		byte[] licence = Encoding.UTF8.GetBytes("licence record, serialized: key, version 2, MAC 0A1B2C3D4E5F");

@@ -75,6 +75,15 @@ public class MainFormTests : IDisposable
 		return desktop;
 	}
 
+	/// <summary>The desktop "Sleeper" (192.0.2.9), a virtual machine on the Hyper-V host 192.0.2.5</summary>
+	private static RemoteDesktop VirtualMachine()
+	{
+		RemoteDesktop desktop = Desktop("Sleeper", "192.0.2.9");
+		desktop.GetHyperVDesktop().GetHost().SetName("192.0.2.5");
+		desktop.GetHyperVDesktop().SetCredential(new Credential("admin", StringCipher.Encrypt("pw"), "CORP"));
+		return desktop;
+	}
+
 	/// <summary>Selects the node and runs the handler as its menu item or button would; it shows that many message boxes (none unless told)</summary>
 	private void Click(string handler, ConnectionNode node, int boxCount = 0)
 	{
@@ -162,9 +171,7 @@ public class MainFormTests : IDisposable
 	[Fact]
 	public void WakeOfAnOfflineHostWithAHyperVHostRequestsTheEnabledStateOfItsVirtualMachine()
 	{
-		RemoteDesktop desktop = Desktop("Sleeper", "192.0.2.9");
-		desktop.GetHyperVDesktop().GetHost().SetName("192.0.2.5");
-		desktop.GetHyperVDesktop().SetCredential(new Credential("admin", StringCipher.Encrypt("pw"), "CORP"));
+		RemoteDesktop desktop = VirtualMachine();
 		string instance = "<instance class='Win32_OperatingSystem'><p name='Name'>vm-192.0.2.9</p></instance>";
 		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + instance + "</host>");
 		ConnectionNode host = Start(desktop).GetChildNodes()[0];
@@ -180,6 +187,33 @@ public class MainFormTests : IDisposable
 		Assert.Equal(MessageKind.Error, messages.Last().Target());
 		Assert.Equal(String.Format(ResourceStrings.GetVmStartFailed(), "192.0.2.9", "192.0.2.9", "Sleeper")
 			+ String.Format(ResourceStrings.MSG_INVALID_SHUTDOWN_ERROR_CODE, 32775), messages.Last().Name());
+
+		// 0x1000 hands on the job (its path in Job), which is waited for until it is completed (7).
+		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + instance + "<instance class='Msvm_ConcreteJob' path='Msvm_ConcreteJob.InstanceID=\"1\"'>"
+			+ "<p name='JobState' type='UInt16'>7</p></instance><method class='Win32_OperatingSystem' name='RequestStateChange'>"
+			+ "<p name='ReturnValue' type='UInt32'>4096</p><p name='Job'>Msvm_ConcreteJob.InstanceID=\"1\"</p></method></host>");
+		Click("OnWake", host, 1);
+		Assert.Single(TakeCalls());
+		Assert.Equal(String.Format(ResourceStrings.GetVmStarting(), "192.0.2.9", "Sleeper"), messages.Last().Name());
+	}
+
+	[Fact]
+	public void LogOffOfAllSessionsReachesEachSessionOfTheServer()
+	{
+		RemoteDesktop desktop = VirtualMachine();
+		string server = "<instance class='Win32_OperatingSystem' path='Win32_OperatingSystem.Name=\"vm-192.0.2.9\"'><p name='Name'>vm-192.0.2.9</p></instance>";
+		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + server + "</host>");
+		new ConnectionInfo("192.0.2.9", desktop.GetHyperVDesktop()).RequestStateChange(SessionFlags.LOG_OFF_ALL_SESSIONS);
+		Assert.Empty(TakeCalls());
+
+		foreach (string id in new[] { "1", "2" })
+		{
+			server += "<instance class='Win32_LoggedOnUser' path='Win32_LoggedOnUser.Id=" + id + "'/><instance class='Win32_SessionLink'>"
+				+ "<p name='Antecedent' type='Reference'>Win32_OperatingSystem.Name=\"vm-192.0.2.9\"</p><p name='Dependent' type='Reference'>Win32_LoggedOnUser.Id=" + id + "</p></instance>";
+		}
+		File.WriteAllText(Path.Combine(store, "192.0.2.5.xml"), "<host>" + server + "</host>");
+		new ConnectionInfo("192.0.2.9", desktop.GetHyperVDesktop()).RequestStateChange(SessionFlags.LOG_OFF_ALL_SESSIONS);
+		Assert.Equal(2, TakeCalls().Count(call => call.Contains("Win32_LoggedOnUser\tWin32LogOff")));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using RdClient;
 using Xunit;
@@ -87,6 +88,25 @@ public class ModelTests
 			File.Delete(file);
 		}
 		Assert.Throws<FileNotFoundException>(() => AppConfig.Load(file));
+	}
+
+	[Fact]
+	public void TreeNodeListOverAFilledCollectionKeepsItsNodesOnceEachLoopSeesAllAndInsertKeyedMakesANode()
+	{
+		ConnectionNode folder = new ConnectionNode(new Folder("Office"));
+		folder.GetChildNodes().Add(new ConnectionNode(new Folder("A")));
+		folder.GetChildNodes().Add(new ConnectionNode(new Folder("B")));
+		TreeNodeList list = new TreeNodeList(folder.Nodes);
+		Assert.Equal(2, folder.Nodes.Count);
+
+		int pairs = 0;
+		foreach (ConnectionNode outer in list)
+			foreach (ConnectionNode inner in list)
+				pairs++;
+		Assert.Equal(4, pairs);
+
+		Assert.Same(list.InsertKeyed(1, "New"), folder.Nodes[1]);
+		Assert.Equal(new[] { "A", "New", "B" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
 	}
 
 	[Fact]

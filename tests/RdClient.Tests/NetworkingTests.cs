@@ -41,10 +41,10 @@ public class NetworkingTests : IDisposable
 			+ string.Concat(mac.Split(':').Select(b => "<v>" + Convert.ToByte(b, 16) + "</v>")) + "</p></object></p></instance>";
 	}
 
-	private static string Setting(string host, int id, bool physical, string mac)
+	private static string Setting(string host, int id, bool physical, string mac, int status = 2)
 	{
 		return "<instance class='Win32_NetworkAdapter' path='Win32_NetworkAdapter.DeviceID=\"" + id + "\"'><p name='DeviceID'>" + id + "</p>"
-			+ "<p name='PhysicalAdapter' type='Boolean'>" + physical + "</p><p name='NetConnectionStatus' type='UInt16'>0</p><p name='MACAddress'>" + mac + "</p></instance>"
+			+ "<p name='PhysicalAdapter' type='Boolean'>" + physical + "</p><p name='NetConnectionStatus' type='UInt16'>" + status + "</p><p name='MACAddress'>" + mac + "</p></instance>"
 			+ "<instance class='Win32_NetworkAdapterConfiguration' path='Win32_NetworkAdapterConfiguration.Index=" + id + "'><p name='Index' type='UInt32'>" + id + "</p>"
 			+ "<p name='MACAddress'>" + mac + "</p><p name='DHCPLeaseObtained' type='DateTime'>20240102030405.000000+060</p></instance>"
 			+ "<instance class='Win32_NetworkAdapterSetting'><p name='Element' type='Reference'>\\\\" + host + "\\root\\cimv2:Win32_NetworkAdapter.DeviceID=\"" + id + "\"</p>"
@@ -103,7 +103,7 @@ public class NetworkingTests : IDisposable
 
 		Win32_NetworkAdapterSetting typed = (Win32_NetworkAdapterSetting)ManagementExtension.ConvertToObject(setting, typeof(Win32_NetworkAdapterSetting), scope);
 		Assert.Equal("00:11:22:33:44:55", typed.Element.MacAddress());
-		Assert.Equal((ushort?)0, typed.Element.NetConnectionStatus());
+		Assert.Equal((ushort?)2, typed.Element.NetConnectionStatus());
 		Assert.Equal("00:11:22:33:44:55", typed.Setting.MacAddress);
 		Assert.Equal(new DateTime(2024, 1, 2, 2, 4, 5, DateTimeKind.Utc), typed.Setting.DhcpLeaseObtained.Value.ToUniversalTime());
 		Assert.Null(ManagementExtension.ConvertToObject(setting, typeof(NetworkAdapterRecord), scope));
@@ -120,7 +120,9 @@ public class NetworkingTests : IDisposable
 	[Fact]
 	public void GetRemoteMacAddresses_TakesPhysicalAdaptersThroughTheirSettings()
 	{
-		WriteHost("127.0.0.1", Setting("127.0.0.1", 1, true, "00:11:22:33:44:55") + Setting("127.0.0.1", 2, false, "66:77:88:99:AA:BB"));
+		// Connected (2) physical adapters only: not the virtual one, nor the disconnected (0) one.
+		WriteHost("127.0.0.1", Setting("127.0.0.1", 1, true, "00:11:22:33:44:55") + Setting("127.0.0.1", 2, false, "66:77:88:99:AA:BB")
+			+ Setting("127.0.0.1", 3, true, "66:77:88:99:AA:CC", 0));
 		MACAddress[] found = MacAddressLookup.GetRemoteMacAddresses("127.0.0.1", new NetworkCredential("admin", "pw", "CORP"));
 		Assert.Single(found);
 		Assert.Equal(0x55, found[0].GetOctet(5));

@@ -54,6 +54,16 @@ public class PaneTests
 		return list.Items.Cast<ListViewItem>().Select(item => item.Text + "=" + item.SubItems[1].Text).ToArray();
 	}
 
+	/// <summary>
+	/// Logs the text and waits until the log pad lists it: the entries logged before it have then
+	/// reached the pad too, and none is still on its way to a pad that is disposed next.
+	/// </summary>
+	internal static bool LogReaches(Control log, string text)
+	{
+		PiSoLib.Windows.Log.Info(text);
+		return VncViewerTests.WaitFor(() => Rows(log).Any(row => row.EndsWith(text)));
+	}
+
 
 	[Fact]
 	public void PanesShowTheTreeTheSelectedDesktopAndTheLogAndKeepAppConfigInStep()
@@ -76,10 +86,7 @@ public class PaneTests
 			Assert.Contains("Server=192.0.2.11", Rows(details));
 			Assert.Contains("Name=Beta", Rows(pads));
 
-			string text = "pane test " + Guid.NewGuid();
-			PiSoLib.Windows.Log.Info(text);
-			Control log = pads.Controls.OfType<EventLogViewer>().Single();
-			Assert.True(VncViewerTests.WaitFor(() => Rows(log).Any(row => row.EndsWith(text))));
+			Assert.True(LogReaches(pads.Controls.OfType<EventLogViewer>().Single(), "pane test " + Guid.NewGuid()));
 
 			// Moved in the tree as MainForm's OnMoveDown does: SaveLayout gives AppConfig that order.
 			ConnectionNode first = folder.GetChildNodes()[0];
@@ -112,6 +119,12 @@ public class PaneTests
 			Assert.Contains("Reachable=Yes", Rows(pads));
 			Assert.False(nowhere.IsSessionActive());
 			Assert.Equal((int)ImageKind.Desktop, nowhere.ImageIndex);
+
+			// A gateway whose credential is not stored gives no connection info: the host is no longer reachable.
+			here.GetDesktop().GetHyperVDesktop().SetCredential(new Credential("missing"));
+			here.GetDesktop().GetHyperVDesktop().GetHost().SetName("127.0.0.1");
+			Assert.True(VncViewerTests.WaitFor(() => !here.IsSessionActive()));
+			Assert.Equal((int)ImageKind.Desktop, here.ImageIndex);
 		}
 	}
 }

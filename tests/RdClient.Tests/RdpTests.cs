@@ -93,6 +93,7 @@ public class RdpTests : IDisposable
 		Assert.Equal("bob", control.UserName);
 		Assert.Equal(((Form)session).Width, node.GetOrdinal());
 		Assert.Equal(((Form)session).Height, node.GetDisplayOrder());
+		Assert.Equal((uint)AuthenticationLevel.WarnIfServerAuthenticationFails, control.AdvancedSettings7.AuthenticationLevel);
 		Assert.Equal(16, node.GetIconSize());
 
 		session.ReportConnected();

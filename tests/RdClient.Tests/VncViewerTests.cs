@@ -249,16 +249,40 @@ public sealed class VncViewerTests : IClassFixture<VncServers>
 	[Fact]
 	public void DeflateWriterAndInflateReaderRoundTrip()
 	{
-		byte[] data = System.Text.Encoding.ASCII.GetBytes(string.Join(",", new int[3000]));
+		byte[] data = System.Text.Encoding.ASCII.GetBytes(string.Join(",", Enumerable.Range(0, 3000)));
 		var compressed = new MemoryStream();
-		var writer = new DeflateWriter(compressed, 6);
-		writer.Write(data, 0, data.Length);
-		writer.Close();
+		using (var writer = new DeflateWriter(compressed, 6))
+		{
+			// A writer that checks writability takes it; a second close (Dispose) does nothing.
+			new BinaryWriter(writer).Write(data);
+			writer.Close();
+		}
 		var reader = new InflateReader(new MemoryStream(compressed.ToArray()));
 		byte[] back = new byte[data.Length + 10];
 		int count = 0;
 		for (int read; (read = reader.ReadBlock(back, count, back.Length - count)) > 0;)
 			count += read;
 		Assert.Equal(data, back.Take(count));
+
+		// Skip inflates what it skips.
+		reader = new InflateReader(new MemoryStream(compressed.ToArray()));
+		Assert.Equal(100, reader.Skip(100));
+		var rest = new List<int>();
+		for (int value; rest.Count <= data.Length && (value = reader.Read()) != -1;)
+			rest.Add(value);
+		Assert.Equal(data.Skip(100).Select(b => (int)b), rest);
+
+		// A compressing reader finished (4) on its first block ends with -1 while the source still holds bytes.
+		reader = new InflateReader(new MemoryStream(data), 6);
+		reader.SetPending(4);
+		rest.Clear();
+		for (int value; rest.Count <= data.Length && (value = reader.Read()) != -1;)
+			rest.Add(value);
+		Assert.InRange(rest.Count, 1, data.Length - 1);
+
+		// A failure to write the end of the compressed data reaches the caller of Close.
+		var writer2 = new DeflateWriter(new MemoryStream(new byte[4]), 6);
+		writer2.Write(data, 0, data.Length);
+		Assert.Throws<NotSupportedException>(() => writer2.Close());
 	}
 }
