@@ -165,10 +165,11 @@ internal sealed class ConnectionInfo
         }
         catch (System.Runtime.InteropServices.COMException)
         {
-            // The error is not rethrown. Clearing both fields makes the next call reconnect and
-            // look up the server again.
+            // Clearing both fields makes the next call reconnect and look up the server again; the
+            // error reaches the caller.
             server = null;
             scope = null;
+            throw;
         }
     }
 
@@ -394,11 +395,15 @@ internal sealed class ConnectionInfo
 
         ManagementPath path = new ManagementPath(className);
         using (ManagementClass productClass = new ManagementClass(scope, path, null))
+        using (ManagementObjectCollection products = productClass.GetInstances())
         {
-            ManagementObjectCollection products = productClass.GetInstances();
-            // Every instance is enumerated, and the last one is kept.
+            // Every instance is enumerated, and the last one is kept; the others are disposed.
             foreach (ManagementObject product in products)
             {
+                if (license != null)
+                {
+                    license.Dispose();
+                }
                 license = product;
             }
         }

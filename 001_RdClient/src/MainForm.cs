@@ -821,9 +821,9 @@ internal sealed partial class MainForm : Form
 
 	/// <summary>
 	/// Closes every session before loading, so no open tab refers to a node from the old tree. A
-	/// missing file leaves the current settings in place and the title without a file name. Only
-	/// ConnectionException shows a message box. Other failures are swallowed, and the cursor is
-	/// still reset.
+	/// missing file leaves the current settings in place and the title without a file name. A file
+	/// that cannot be read or applied shows a message box. Other failures are swallowed, and the
+	/// cursor is still reset.
 	/// </summary>
 	private void OnReload(object sender, EventArgs e)
 	{
@@ -848,7 +848,10 @@ internal sealed partial class MainForm : Form
 					this.ApplySettings();
 					PiSoLib.Windows.Log.Info(ResourceStrings.GetLogSettingsLoaded());
 				}
-				catch (ConnectionException err)
+				catch (FileNotFoundException)
+				{
+				}
+				catch (Exception err)
 				{
 					// Closes the splash form before the message box so the error is not hidden
 					// behind it during startup. Closing it again in OnLoad's finally follows.
@@ -864,9 +867,6 @@ internal sealed partial class MainForm : Form
 						MessageBoxDefaultButton.Button1);
 
 					PiSoLib.Windows.Log.Warn(ResourceStrings.GetSettingsLoadFailed());
-				}
-				catch (FileNotFoundException)
-				{
 				}
 			}
 		}
@@ -1624,15 +1624,17 @@ internal sealed partial class MainForm : Form
 		}
 
 		ManagementClass systemClass = null;
+		ManagementObjectCollection instances = null;
+		ManagementObject system = null;
 		try
 		{
 			systemClass = new ManagementClass(scope, new ManagementPath(ResourceKeyDecoder.Decode(-287576744)), new ObjectGetOptions());
-			ManagementObjectCollection instances = systemClass.GetInstances();
+			instances = systemClass.GetInstances();
 			ManagementObjectCollection.ManagementObjectEnumerator enumerator = instances.GetEnumerator();
 			// The result of MoveNext is not checked, so the first returned instance is taken as
 			// the target system.
 			enumerator.MoveNext();
-			ManagementObject system = (ManagementObject)enumerator.Current;
+			system = (ManagementObject)enumerator.Current;
 			ManagementBaseObject parameters = system.GetMethodParameters(ResourceKeyDecoder.Decode(-287576900));
 			parameters[ResourceKeyDecoder.Decode(-287576952)] = ResourceKeyDecoder.Decode(-287576933);
 
@@ -1656,6 +1658,10 @@ internal sealed partial class MainForm : Form
 		}
 		finally
 		{
+			if (system != null)
+				system.Dispose();
+			if (instances != null)
+				instances.Dispose();
 			if (systemClass != null)
 				systemClass.Dispose();
 		}

@@ -70,9 +70,10 @@ internal sealed class RdpConnection : RdpClientFormBase, ConnectionBase
 
             case WindowMode.Embedded:
 
-                // Uses the form's outer size as it is at this moment.
-                rdpClient.DesktopWidth = Width;
-                rdpClient.DesktopHeight = Height;
+                // Uses the form's client size as it is at this moment, so the remote desktop
+                // fits inside the borders.
+                rdpClient.DesktopWidth = ClientSize.Width;
+                rdpClient.DesktopHeight = ClientSize.Height;
                 rdpClient.FullScreen = false;
                 break;
         }

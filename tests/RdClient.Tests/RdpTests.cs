@@ -91,8 +91,8 @@ public class RdpTests : IDisposable
 		Assert.Equal(ConnectionState.Connected, states[0]);
 		Assert.True(listener.Pending());
 		Assert.Equal("bob", control.UserName);
-		Assert.Equal(((Form)session).Width, node.GetOrdinal());
-		Assert.Equal(((Form)session).Height, node.GetDisplayOrder());
+		Assert.Equal(((Form)session).ClientSize.Width, node.GetOrdinal());
+		Assert.Equal(((Form)session).ClientSize.Height, node.GetDisplayOrder());
 		Assert.Equal((uint)AuthenticationLevel.WarnIfServerAuthenticationFails, control.AdvancedSettings7.AuthenticationLevel);
 		Assert.Equal(16, node.GetIconSize());
 
